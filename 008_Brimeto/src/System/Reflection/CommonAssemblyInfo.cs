@@ -1,0 +1,26 @@
+using System;
+using System.Reflection;
+using System.Resources;
+
+namespace System.Reflection {
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = false)]
+    class AssemblyFileVersionAttribute : Attribute {
+        public AssemblyFileVersionAttribute (string version)
+        {
+            if (version == null) {
+                throw new ArgumentNullException ("version");
+            }
+            this.Version = version;
+        }
+        public string Version { get; private set;}
+    }
+}
+
+static class CommonAssemblyInfo
+{
+    internal const string Company = "Brimeto Inc.";
+    internal const string Product = "Brimeto Precision SDK";
+    internal const string Copyright = "Copyright (c) 2016, Brimeto Inc.";
+    internal const string Version = "3.6.0.0";
+    internal const string FileVersion = "3.6.54.15256";
+}

@@ -1,0 +1,12 @@
+namespace DalbeRia.Requests
+{
+	public enum ConnectionType
+	{
+		USB,
+		Bluetooth,
+		BluetoothRadio,
+		SingleRadio,
+		BluetoothSocket,
+		BluetoothRadioSocket
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace DalbeRia.Requests
+{
+	[ProtoContract]
+	public class GetLostTargetFollowTimesRequest : DeviceRequest
+	{
+	}
+}

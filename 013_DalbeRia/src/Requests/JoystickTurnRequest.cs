@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace DalbeRia.Requests
+{
+	[ProtoContract]
+	public class JoystickTurnRequest : DeviceRequest
+	{
+		[ProtoMember(1)]
+		public string turn_type;
+		[ProtoMember(2)]
+		public int speed;
+	}
+}

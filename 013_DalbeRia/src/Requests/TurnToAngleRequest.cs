@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace DalbeRia.Requests
+{
+	[ProtoContract]
+	public class TurnToAngleRequest : DeviceRequest
+	{
+		[ProtoMember(1)]
+		public double horz;
+		[ProtoMember(2)]
+		public double vert;
+	}
+}

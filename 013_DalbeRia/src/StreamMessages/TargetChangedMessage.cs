@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace DalbeRia.StreamMessages
+{
+	[ProtoContract]
+	public class TargetChangedMessage : StreamMessage
+	{
+		public TargetChangedMessage () : base ()
+		{}
+	}
+}
