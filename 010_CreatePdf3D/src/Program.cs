@@ -70,7 +70,7 @@ namespace CreatePdf3D
                     Rectangle rect = new Rectangle(x, y,width,height);
                     rect.Border = Rectangle.BOX;
                     rect.BorderWidth = 0.5f;
-                    rect.BorderColor = new iTextSharp.text.Color(1, 1, 1);
+                    rect.BorderColor = new iTextSharp.text.BaseColor(1, 1, 1);
 
                     document.Add(rect);
                     
@@ -79,7 +79,7 @@ namespace CreatePdf3D
                     PdfStream stream1 = new PdfStream(fsource2, copy);
 
                     stream1.Put(PdfName.TYPE, new PdfName("3D"));
-                    stream1.Put(PdfName.SUBTYPE, new PdfName("U3D"));
+                    stream1.Put(PdfName.Subtype, new PdfName("U3D"));
                     stream1.FlateCompress();
                     PdfIndirectObject ref1 = copy.AddToBody(stream1);
                     stream1.WriteLength();
@@ -91,15 +91,15 @@ namespace CreatePdf3D
                     View.Put(new PdfName("IN"), new PdfString("Unnamed"));
                     View.Put(new PdfName("MS"), PdfName.M);
                     View.Put(new PdfName("C2W"), new PdfArray(T));
-                    View.Put(PdfName.CO, new PdfNumber(C2W));
+                    View.Put(PdfName.Co, new PdfNumber(C2W));
                     PdfIndirectObject view = copy.AddToBody(View);
                     
                     //Create a 3D annotation
                     PdfAnnotation annotation = new PdfAnnotation(copy, rect);
 
-                    annotation.Put(PdfName.CONTENTS, new PdfString("3D Model"));
-                    annotation.Put(PdfName.SUBTYPE, new PdfName("3D"));
-                    annotation.Put(PdfName.TYPE, PdfName.ANNOT);
+                    annotation.Put(PdfName.Contents, new PdfString("3D Model"));
+                    annotation.Put(PdfName.Subtype, new PdfName("3D"));
+                    annotation.Put(PdfName.TYPE, PdfName.Annot);
                     annotation.Put(new PdfName("3DD"),ref1.IndirectReference);
                     annotation.Put(new PdfName("3DV"), view.IndirectReference);
 
@@ -109,7 +109,7 @@ namespace CreatePdf3D
                     annotation.Put(new PdfName("3DA"), A3d);
 
                     PdfAppearance AP = copy.DirectContent.CreateAppearance(rect.Width,rect.Height);
-                    annotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, AP);
+                    annotation.SetAppearance(PdfAnnotation.AppearanceNormal, AP);
 
                     // add the annotation
                     annotation.SetPage();

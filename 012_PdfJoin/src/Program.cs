@@ -122,7 +122,7 @@ namespace PdfJoin
                                             copy.AddPage(page);
                                         }
                                     }
-                                    PRAcroForm form = reader.AcroForm;
+                                    PrAcroForm form = reader.AcroForm;
                                     if (form != null)
                                         copy.CopyAcroForm(reader);
                                     reader.Close();
