@@ -1149,38 +1149,44 @@ namespace Calvenor
             try
             {
                 IBrasatecJoystick stick = _sensor.GetInterface<IBrasatecJoystick>();
-                IJoystickTurn turn = stick.CreateTurn(JoystickTurnType.DirectionPreset);
-
-                if (turn is IJoystickTurnPresetDirection)
-                {
-                    IJoystickTurnPresetDirection dir_preset = (IJoystickTurnPresetDirection)turn;
-                    double maxspeed = dir_preset.MaximumSpeed;
-
-                    if (turn_type == "Left")
-                    {
-                        dir_preset.Preset = DirectionPreset.Left;
-                    }
-                    else if (turn_type == "Right")
-                    {
-                        dir_preset.Preset = DirectionPreset.Right;
-                    }
-                    else if (turn_type == "Up")
-                    {
-                        dir_preset.Preset = DirectionPreset.Up;
-                    }
-                    else if (turn_type == "Down")
-                    {
-                        dir_preset.Preset = DirectionPreset.Down;
-                    }
-                    dir_preset.Speed = ((maxspeed * speed) / 100.0f);
-                }
-
-                stick.StartJoystick(turn);
+                stick.StartJoystick(CreateJoystickTurn(stick, turn_type, speed));
             }
             catch (System.Exception e)
             {
                 HandleExceptions(e);
             }
+        }
+        #endregion
+
+        #region CreateJoystickTurn
+        IJoystickTurn CreateJoystickTurn(IBrasatecJoystick stick, string turn_type, int speed)
+        {
+            IJoystickTurn turn = stick.CreateTurn(JoystickTurnType.DirectionPreset);
+
+            if (turn is IJoystickTurnPresetDirection)
+            {
+                IJoystickTurnPresetDirection dir_preset = (IJoystickTurnPresetDirection)turn;
+                double maxspeed = dir_preset.MaximumSpeed;
+
+                if (turn_type == "Left")
+                {
+                    dir_preset.Preset = DirectionPreset.Left;
+                }
+                else if (turn_type == "Right")
+                {
+                    dir_preset.Preset = DirectionPreset.Right;
+                }
+                else if (turn_type == "Up")
+                {
+                    dir_preset.Preset = DirectionPreset.Up;
+                }
+                else if (turn_type == "Down")
+                {
+                    dir_preset.Preset = DirectionPreset.Down;
+                }
+                dir_preset.Speed = ((maxspeed * speed) / 100.0f);
+            }
+            return turn;
         }
         #endregion
 
@@ -1804,6 +1810,117 @@ namespace Calvenor
                 HandleStreamingExceptions(e);
             }
         }
+		#endregion
+
+		#region BeginTurnToAngle
+		[CallableMethod(42)]
+		public void BeginTurnToAngle(double horz, double vert)
+		{
+			try
+			{
+				var turn = _sensor.GetInterface<Brimeto.Brasatec.Interfaces.Servo.IBrasatecServo>();
+
+				var angleparm = turn.CreateTurnToParameter(TurnToParameterType.Angles) as ITurnToParameterAngle;
+				angleparm.Angles = new SphericalAngles(horz, vert);
+				turn.BeginTurnTo(angleparm, HandleTurnToAngle);
+			}
+			catch (System.Exception e)
+			{
+				HandleExceptions(e);
+			}
+		}
+		#endregion
+
+		#region HandleTurnToAngle
+		void HandleTurnToAngle(IAsyncResult result)
+		{
+			try
+			{
+				var turn = _sensor.GetInterface<Brimeto.Brasatec.Interfaces.Servo.IBrasatecServo>();
+				turn.EndTurnTo(result);
+				SendStandardStreamMessage();
+			}
+			catch (System.Exception e)
+			{
+				HandleStreamingExceptions(e);
+			}
+		}
+		#endregion
+
+		#region BeginJoystickTurn
+		[CallableMethod(43)]
+		public void BeginJoystickTurn(string turn_type, int speed)
+		{
+			try
+			{
+				IBrasatecJoystick stick = _sensor.GetInterface<IBrasatecJoystick>();
+				stick.BeginStartJoystick(CreateJoystickTurn(stick, turn_type, speed), HandleJoystickTurn);
+			}
+			catch (System.Exception e)
+			{
+				HandleExceptions(e);
+			}
+		}
+		#endregion
+
+		#region HandleJoystickTurn
+		void HandleJoystickTurn(IAsyncResult result)
+		{
+			try
+			{
+				IBrasatecJoystick stick = _sensor.GetInterface<IBrasatecJoystick>();
+				stick.EndStartJoystick(result);
+				SendStandardStreamMessage();
+			}
+			catch (System.Exception e)
+			{
+				HandleStreamingExceptions(e);
+			}
+		}
+		#endregion
+
+		#region BeginJoystickStop
+		[CallableMethod(44)]
+		public void BeginJoystickStop()
+		{
+			try
+			{
+				IBrasatecJoystick stick = _sensor.GetInterface<IBrasatecJoystick>();
+				stick.BeginStopJoystick(HandleJoystickStop);
+			}
+			catch (System.Exception e)
+			{
+				HandleExceptions(e);
+			}
+		}
+		#endregion
+
+		#region HandleJoystickStop
+		void HandleJoystickStop(IAsyncResult result)
+		{
+			try
+			{
+				IBrasatecJoystick stick = _sensor.GetInterface<IBrasatecJoystick>();
+				stick.EndStopJoystick(result);
+				SendStandardStreamMessage();
+			}
+			catch (System.Exception e)
+			{
+				HandleStreamingExceptions(e);
+			}
+		}
+		#endregion
+
+		#region SendStandardStreamMessage
+		void SendStandardStreamMessage()
+		{
+			StreamMessage msg = new StreamMessage();
+			PopulateStandardStreamingFields(msg);
+			if (StreamMessageReady != null)
+			{
+				StreamMessageReady(msg);
+			}
+		}
 		#endregion
 
 		#region HandleStreamingExceptions
