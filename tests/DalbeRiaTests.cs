@@ -11,6 +11,8 @@ public static class Wire
 {
     static Wire() { RequestRegistration.Register(); }
 
+    public static void Ready() { }
+
     public static T RoundTrip<T>(T value)
     {
         using (var ms = new MemoryStream())

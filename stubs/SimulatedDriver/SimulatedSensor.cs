@@ -406,7 +406,8 @@ namespace Brimeto.Brasatec.Simulator
             return new[] { TrackingMode.Standard, TrackingMode.Fast };
         }
 
-        /// <summary>Sends the current observations every 100 ms (Fast: 50 ms) until StopTracking.</summary>
+        /// <summary>Sends the current observations every 100 ms (Fast: 50 ms) until StopTracking; angles alone
+        /// while the distance is out of the target's range.</summary>
         public void StartTracking(TrackingMode mode)
         {
             RequireConnected();
@@ -414,8 +415,17 @@ namespace Brimeto.Brasatec.Simulator
             var period = mode == TrackingMode.Fast ? 50 : 100;
             SetTracking(TrackingState.Tracking, new Timer(_ =>
             {
+                IObservationContainer observations;
+                try
+                {
+                    observations = Observe(new MeasurementSettings(MeasurementType.Standard, null));
+                }
+                catch (InvalidMeasurementException)
+                {
+                    observations = Observe(new MeasurementSettings(MeasurementType.AnglesOnly, null));
+                }
                 var handler = NewTrackingObservations;
-                if (handler != null) handler(this, new TrackingObservationsEventArgs(Observe(new MeasurementSettings(MeasurementType.Standard, null))));
+                if (handler != null) handler(this, new TrackingObservationsEventArgs(observations));
             }, null, period, period));
         }
 

@@ -9,7 +9,7 @@ namespace DalbeRia.StreamMessages
 	{
 		[ProtoMember(1)]
 		public long TimeStamp { get; set; }
-		[ProtoMember(2)]
+		[ProtoMember(2, IsRequired = true)]
 		public bool Ok { get; set; }
 		[ProtoMember(3)]
 		public string ErrorMessage { get; set; }

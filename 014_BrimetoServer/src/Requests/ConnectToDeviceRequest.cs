@@ -31,23 +31,23 @@ namespace BrimetoServer.Requests
                     device.ConnectUSB();
                 }
 
-                else if (_data.ConnectionType == ConnectionType.BLUETOOTH)
+                else if (_data.ConnectionType == ConnectionType.Bluetooth)
                 {
                     device.ConnectBluetooth(_data.port);
                 }
-                else if (_data.ConnectionType == ConnectionType.BLUETOOTH_DIRECT)
+                else if (_data.ConnectionType == ConnectionType.BluetoothSocket)
                 {
                     device.ConnectBluetoothSocket(_data.address);
                 }
-                else if (_data.ConnectionType == ConnectionType.BLUETOOTH_RADIO)
+                else if (_data.ConnectionType == ConnectionType.BluetoothRadio)
                 {
                     device.ConnectBluetoothRadio(_data.port, _data.channel, _data.network_id);
                 }
-                else if (_data.ConnectionType == ConnectionType.BLUETOOTH_RADIO_DIRECT)
+                else if (_data.ConnectionType == ConnectionType.BluetoothRadioSocket)
                 {
                     device.ConnectBluetoothRadioSocket(_data.address, _data.channel, _data.network_id);
                 }
-                else if (_data.ConnectionType == ConnectionType.RADIO)
+                else if (_data.ConnectionType == ConnectionType.SingleRadio)
                 {
                     device.ConnectRadio(_data.port, _data.channel, _data.network_id);
                 }
