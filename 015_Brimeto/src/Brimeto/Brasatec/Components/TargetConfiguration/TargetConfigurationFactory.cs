@@ -229,10 +229,13 @@ namespace Brimeto.Brasatec.Components.TargetConfiguration
                 prismSizeItemBuilder.MaxValue = 100;
                 prismSizeItemBuilder.MinValue = 0;
                 prismSizeItemBuilder.Value = 0.02;
+
+                groups.Add(new TargetConfigurationGroup("Prism Size", typeof(IPrismWithSizeTarget),
+                                                        prismSizeItem));
             }
 
             // Groups come back in check order: DR, DR Advanced, DR High Power, Prism ID, Prism
-            // Advanced, Target 360, Multitrack.
+            // Advanced, Target 360, Multitrack, Prism Size.
             return groups;
         }
     }
