@@ -1,6 +1,11 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 // Starts a program through its own entry point, as its user's command line would.
 static class Run
@@ -17,5 +22,28 @@ static class Run
         var dir = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         return dir;
+    }
+}
+
+// Answers the message boxes a program shows while it runs: Mono's message box is a Form.
+static class Dialogs
+{
+    public static List<string> Answer(DialogResult answer, Action action)
+    {
+        var captions = new List<string>();
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+            {
+                captions.Add(box.Text);
+                box.DialogResult = answer;
+                box.Close();
+            }
+        };
+        timer.Start();
+        try { action(); }
+        finally { timer.Stop(); }
+        return captions;
     }
 }
