@@ -9,7 +9,7 @@ using Xunit;
 
 public class CalvenorTests
 {
-    public static readonly string DriverPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SimulatedDriver.dll");
+    public static readonly string DriverPath = Path.Combine(Run.BinDir, "SimulatedDriver.dll");
     public const string DriverName = "Simulated Total Station";
 
     [Fact]

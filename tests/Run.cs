@@ -10,6 +10,8 @@ using System.Windows.Forms;
 // Starts a program through its own entry point, as its user's command line would.
 static class Run
 {
+    public static readonly string BinDir = Path.GetDirectoryName(typeof(Run).Assembly.Location);
+
     public static int Main(string assembly, params string[] args)
     {
         var entry = Assembly.Load(assembly).EntryPoint;

@@ -112,7 +112,7 @@ public class ServerTests
     public void ServesAndStreamsOverZeroMq()
     {
         int requestPort = FreePort(), streamPort = FreePort();
-        var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BrimetoServer.exe");
+        var exe = Path.Combine(Run.BinDir, "BrimetoServer.exe");
         using (var server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + requestPort + " " + streamPort) { UseShellExecute = false, RedirectStandardOutput = true }))
         using (var req = new RequestSocket())
         using (var sub = new SubscriberSocket())

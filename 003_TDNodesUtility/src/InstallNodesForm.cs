@@ -22,7 +22,7 @@ namespace TDNodesUtility
             string install_path;
             if (!GetUserPath(out install_path))
             {
-                install_path = string.Format(@"c:\12d\{0}.00",_version);
+                install_path = string.Format(@"c:\oblazo\{0}.00",_version);
             }
             op_box.SelectedIndex = 0;
             file_box.Text = new_file;
@@ -91,7 +91,7 @@ namespace TDNodesUtility
         private bool GetUserPath(RegistryKey lkm, out string path)
         {
             path = null;
-            RegistryKey tkey = lkm.OpenSubKey(string.Format(@"Software\Microsoft\Windows\CurrentVersion\App Paths\12d.exe\{0}", _version), false);
+            RegistryKey tkey = lkm.OpenSubKey(string.Format(@"Software\Microsoft\Windows\CurrentVersion\App Paths\oblazo.exe\{0}", _version), false);
             if (tkey == null)
             {
                 return false;
@@ -119,7 +119,7 @@ namespace TDNodesUtility
         /// </summary>
         /// <param name="file"></param>
         /// <returns></returns>
-        private XmlNodeList GetNodes(string file)
+        internal static XmlNodeList GetNodes(string file)
         {
             var sourceXmlDoc = new XmlDocument { XmlResolver = null };
             sourceXmlDoc.Load(file);
@@ -366,7 +366,7 @@ namespace TDNodesUtility
         {
             var dialog = new OpenFileDialog();
             dialog.Title = "Select a nodes file to install";
-            dialog.Filter = string.Format("All nodes file|*.4d;*.12d{0}n|*.4d (Nodes file)|*.4d|*.12d{0}n (V{0} nodes file)|*.12d{0}n", _version);
+            dialog.Filter = string.Format("All nodes file|*.4d;*.oblazo{0}n|*.4d (Nodes file)|*.4d|*.oblazo{0}n (V{0} nodes file)|*.oblazo{0}n", _version);
             dialog.CheckFileExists = true;
 
             if (dialog.ShowDialog(this) != DialogResult.OK)
@@ -426,7 +426,7 @@ namespace TDNodesUtility
         {
             var dialog = new OpenFileDialog();
             dialog.Title = "Select a nodes file";
-            dialog.Filter = string.Format("All nodes file|*.4d;*.12d{0}n|*.4d (Nodes file)|*.4d|*.12d{0}n (V{0} nodes file)|*.12d{0}n", _version);
+            dialog.Filter = string.Format("All nodes file|*.4d;*.oblazo{0}n|*.4d (Nodes file)|*.4d|*.oblazo{0}n (V{0} nodes file)|*.oblazo{0}n", _version);
             dialog.CheckFileExists = true;
 
             if (dialog.ShowDialog(this) != DialogResult.OK)
