@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -61,13 +62,26 @@ public class GraphViewerTests
     {
         foreach (var file in new[] { Dgml("<Node Id='a' Background='#12345'/>", ""), Dgml("<Node Id='a'/>", "", "<!DOCTYPE DirectedGraph []>"), "missing.12dg" })
         {
-            // Application.Exit ends the message loops of its thread: each file gets a thread of its own.
-            Run.OnOwnThread(() =>
+            // On an error the form calls Application.Exit, which ends the message loops of the whole
+            // application: it runs in an application domain of its own.
+            var domain = AppDomain.CreateDomain("bad file", null, new AppDomainSetup { ApplicationBase = Run.BinDir });
+            try
             {
-                string[] messages;
-                Assert.Null(Open(file, out messages));
-                Assert.Single(messages);
-            });
+                domain.SetData("file", file);
+                domain.DoCallBack(OpenInDomain);
+                Assert.Equal(new[] { "no graph", "12d Model Graph View - " + Path.GetFileName(file) }, (string[])domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
+    }
+
+    static void OpenInDomain()
+    {
+        string[] messages;
+        var graph = Open((string)AppDomain.CurrentDomain.GetData("file"), out messages);
+        AppDomain.CurrentDomain.SetData("result", new[] { graph == null ? "no graph" : "graph" }.Concat(messages).ToArray());
     }
 }

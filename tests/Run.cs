@@ -19,20 +19,6 @@ static class Run
         return result is int ? (int)result : 0;
     }
 
-    public static void OnOwnThread(Action action)
-    {
-        Exception failure = null;
-        var thread = new System.Threading.Thread(() =>
-        {
-            try { action(); }
-            catch (Exception e) { failure = e; }
-        });
-        thread.SetApartmentState(System.Threading.ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        if (failure != null) throw new Exception("Failed on its own thread", failure);
-    }
-
     public static string TempDir()
     {
         var dir = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
