@@ -27,10 +27,10 @@ static class Run
     }
 }
 
-// Answers the message boxes a program shows while it runs: Mono's message box is a Form.
+// Answers the dialogs a program shows while it runs: Mono's message box and file dialog are Forms.
 static class Dialogs
 {
-    public static List<string> Answer(DialogResult answer, Action action)
+    public static List<string> Answer(DialogResult answer, Action action, string saveAs = null, Action onTick = null)
     {
         var captions = new List<string>();
         var timer = new Timer { Interval = 50 };
@@ -42,6 +42,14 @@ static class Dialogs
                 box.DialogResult = answer;
                 box.Close();
             }
+            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && saveAs != null).ToList())
+            {
+                var controls = dialog.Controls.Cast<Control>().ToList();
+                var label = controls.OfType<Label>().First(l => l.Text == "File name:");
+                controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = saveAs;
+                controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            }
+            if (onTick != null) onTick();
         };
         timer.Start();
         try { action(); }
