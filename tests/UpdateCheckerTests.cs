@@ -154,6 +154,34 @@ public class UpdateCheckerTests : IDisposable
         Assert.Equal("surveyor", http.ProxyUsername);
         Assert.Equal("secret", http.ProxyPassword);
 
+        // Check Now runs the visible check as the program does: credentials first, then the outcome.
+        Latest("14.1.0\nsetup.exe");
+        var seen = new List<string>();
+        using (var form = new ConfigureForm("14.0.0", false))
+        {
+            form.Show();
+            Dialogs.Answer(DialogResult.OK, () => ((Button)form.Controls.Find("button_check", true)[0]).PerformClick(), null, () =>
+            {
+                foreach (var open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (open is CredentialsForm)
+                    {
+                        seen.Add("credentials");
+                        open.Controls.Find("user_box", true)[0].Text = "surveyor";
+                        ((Button)open.Controls.Find("button_ok", true)[0]).PerformClick();
+                    }
+                    else if (open is UpdateForm)
+                    {
+                        seen.Add(Message(open));
+                        open.Close();
+                    }
+                }
+            });
+        }
+        Assert.Equal("credentials", seen[0]);
+        Assert.StartsWith("A new version of oblazo Model is available: 14.1.0", seen[1]);
+
+
         using (var form = new ConfigureForm("14.0.0", false))
         {
             form.Show();
