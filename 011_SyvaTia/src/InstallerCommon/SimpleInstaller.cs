@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Ionic.Zip;
 
 namespace InstallerCommon
@@ -16,10 +15,10 @@ namespace InstallerCommon
 		/// <summary>Written into the installation location: the files the install copied</summary>
 		public const string UninstallList = "uninstall.lst";
 		readonly List<InstallerStep> _steps = new List<InstallerStep>();
-		readonly StringBuilder _log = new StringBuilder();
 
 		public IList<InstallerStep> Steps { get { return _steps; } }
-		public string LogText { get { return _log.ToString(); } }
+
+		/// <summary>Each line of the log, as it is written; it also goes to the console</summary>
 		public event Action<string, bool> Logged;
 
 		public abstract void SetupSteps();
@@ -33,7 +32,7 @@ namespace InstallerCommon
 		public void Log(string message, bool is_error)
 		{
 			string line = (is_error ? "ERROR: " : "") + message;
-			_log.AppendLine(line);
+			Console.WriteLine(line);
 			if (Logged != null)
 			{
 				Logged(line, is_error);
