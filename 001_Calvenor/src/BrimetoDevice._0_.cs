@@ -1469,13 +1469,7 @@ namespace Calvenor
             {
                 IBrasatecSearch search = _sensor.GetInterface<IBrasatecSearch>();
                 search.EndSearch(result);
-
-                StreamMessage msg = new StreamMessage();
-                PopulateStandardStreamingFields(msg);
-                if (StreamMessageReady != null)
-                {
-                    StreamMessageReady(msg);
-                }
+                SendStandardStreamMessage();
             }
             catch (System.Exception e)
             {
@@ -1547,13 +1541,7 @@ namespace Calvenor
             {
                 IBrasatecSearch search = _sensor.GetInterface<IBrasatecSearch>();
                 search.EndCancelSearch(result);
-
-                StreamMessage msg = new StreamMessage();
-                PopulateStandardStreamingFields(msg);
-                if (StreamMessageReady != null)
-                {
-                    StreamMessageReady(msg);
-                }
+                SendStandardStreamMessage();
             }
             catch (System.Exception e)
             {

@@ -128,13 +128,19 @@ namespace Brimeto.Brasatec.Simulator
             {
                 lock (_lock)
                 {
-                    var now = DateTime.UtcNow;
-                    var seconds = (now - _moved).TotalSeconds;
-                    _moved = now;
-                    SetDirection(_hz + _hzRate * seconds, _v + _vRate * seconds);
+                    Advance();
                     return new SphericalAngles(_hz, _v);
                 }
             }
+        }
+
+        /// <summary>Moves the direction on by the joystick's turning since the last reading.</summary>
+        void Advance()
+        {
+            var now = DateTime.UtcNow;
+            var seconds = (now - _moved).TotalSeconds;
+            _moved = now;
+            SetDirection(_hz + _hzRate * seconds, _v + _vRate * seconds);
         }
 
         void SetDirection(double hz, double v)
@@ -155,7 +161,7 @@ namespace Brimeto.Brasatec.Simulator
 
         void StopMoving()
         {
-            var angles = Angles;
+            Advance();
             _hzRate = _vRate = 0;
         }
 
