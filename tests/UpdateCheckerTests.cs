@@ -33,11 +33,12 @@ public class UpdateCheckerTests : IDisposable
 
     static void Serve(bool on)
     {
-        if (!on || _server != null)
+        if (!on && _server != null)
         {
-            if (!on && _server != null) { _server.Close(); _server = null; }
-            return;
+            _server.Close();
+            _server = null;
         }
+        if (!on || _server != null) return;
         _server = new HttpListener();
         _server.Prefixes.Add(Checker.update_address);
         _server.Start();
