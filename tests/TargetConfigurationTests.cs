@@ -56,6 +56,10 @@ public class TargetConfigurationTests
         var targets = Targets();
         var dr = (IDirectReflexAdvancedTarget)targets.CreateTarget(TargetType.HighPrecisionTarget);
         var prism = (IPrismWithSizeTarget)targets.CreateTarget(TargetType.BrimetoPrism);
+        var advanced = (IPrismAdvancedTarget)prism;
+        advanced.WorkingMode = WorkingMode.LongRange;
+        var t360 = (IBrimeto360Target)targets.CreateTarget(TargetType.BrimetoPrism360);
+        t360.CheckIdMode = CheckIdMode.OnLock;
         var drItems = Groups(dr)[1].Items.ToArray();
         var bindable = (INotifyPropertyChanged)((Brimeto.Brasatec.Components.ControlBuilder.ISimpleBindingBuilder)drItems[1].ControlBuilder).DataSource;
         var announced = new System.Collections.Generic.List<string>();
@@ -66,20 +70,30 @@ public class TargetConfigurationTests
             var min = (NumericUpDown)drItems[1].ControlBuilder.BuildControl();
             var max = (NumericUpDown)drItems[2].ControlBuilder.BuildControl();
             var weak = (CheckBox)drItems[0].ControlBuilder.BuildControl();
-            var size = (NumericUpDown)Groups(prism)[2].Items.Single().ControlBuilder.BuildControl();
-            form.Controls.AddRange(new Control[] { min, max, weak, size });
+            var prismGroups = Groups(prism);
+            var size = (NumericUpDown)prismGroups[2].Items.Single().ControlBuilder.BuildControl();
+            var mode = (ComboBox)prismGroups[1].Items.First().ControlBuilder.BuildControl();
+            var check = (ComboBox)Groups(t360).Last().Items.Single().ControlBuilder.BuildControl();
+            form.Controls.AddRange(new Control[] { min, max, weak, size, mode, check });
             form.Show();
             Assert.Equal(2000m, max.Maximum);
             Assert.Equal(0.0625m, size.Value);
+            Assert.Equal(WorkingMode.LongRange, mode.SelectedItem);
+            Assert.Equal(CheckIdMode.OnLock, check.SelectedItem);
+            form.ValidateChildren();
+            Assert.Equal(WorkingMode.LongRange, advanced.WorkingMode);
+            Assert.Equal(CheckIdMode.OnLock, t360.CheckIdMode);
 
             min.Value = 12.5m;
             weak.Checked = true;
             size.Value = 0.1m;
+            mode.SelectedItem = WorkingMode.Fast;
             form.ValidateChildren();
 
             Assert.Equal(12.5, dr.DRSearchRangeMin);
             Assert.True(dr.UseWeakSignal);
             Assert.Equal(0.1, prism.TargetSize);
+            Assert.Equal(WorkingMode.Fast, advanced.WorkingMode);
             Assert.Equal(new[] { "DRSearchRangeMin", "DRSearchRangeMax" }, announced.Take(2));
             Assert.Equal("UseWeakSignal", announced.Last());
         }

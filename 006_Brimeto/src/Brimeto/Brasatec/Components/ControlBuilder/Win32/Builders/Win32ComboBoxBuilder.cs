@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Brimeto.Brasatec.Components.ControlBuilder.Builders;
 using WF = System.Windows.Forms;
 
@@ -19,11 +20,11 @@ namespace Brimeto.Brasatec.Components.ControlBuilder.Win32.Builders
             var comboBox = new WF.ComboBox()
                            {
                                DropDownStyle = WF.ComboBoxStyle.DropDownList,
-                               DataSource = Items,
                                DisplayMember = DisplayMember,
-                               SelectedItem = SelectedItem,
                                Enabled = !ReadOnly,
                            };
+            comboBox.Items.AddRange( Items.ToArray() );
+            comboBox.SelectedItem = SelectedItem;
             if ( null != DataSource && !String.IsNullOrEmpty( DataMember ) )
             {
                 comboBox.DataBindings.Add( "SelectedItem", DataSource, DataMember, true );
