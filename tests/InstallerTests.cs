@@ -70,7 +70,12 @@ public class InstallerTests
             Assert.True(File.Exists(Path.Combine(location, file)), file);
         }
         Assert.True(Directory.Exists(userArea));
-        Assert.True(File.Exists(Path.Combine(dir, "oblazo", "Nodes", "14.00", "oblazoNodesUtility.exe")));
+        // The installed nodes utility starts with nothing beside it; one that cannot load its resources ends at once.
+        using (var nodes = System.Diagnostics.Process.Start("mono", "\"" + Path.Combine(dir, "oblazo", "Nodes", "14.00", "oblazoNodesUtility.exe") + "\""))
+        {
+            Assert.False(nodes.WaitForExit(5000));
+            nodes.Kill();
+        }
         using (var key = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\oblazo.exe\14"))
         {
             Assert.Equal(userArea, key.GetValue("UserPath"));

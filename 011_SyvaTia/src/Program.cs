@@ -10,7 +10,7 @@ namespace SyvaTia
 	{
 		/// <summary>
 		/// Installs the package that lies beside this program; "/uninstall location" removes an installation,
-		/// "/silent" asks nothing
+		/// "/silent" skips the uninstall's confirmation
 		/// </summary>
 		[STAThread]
 		static int Main(string[] args)
