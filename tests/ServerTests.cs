@@ -122,18 +122,21 @@ public class ServerTests
                 sub.Connect("tcp://127.0.0.1:" + streamPort);
                 sub.SubscribeToAnyTopic();
                 req.Connect("tcp://127.0.0.1:" + requestPort);
-                Func<DeviceRequest, Reply> send = r =>
+                Func<byte[], Reply> send = r =>
                 {
-                    req.SendFrame(Frame(r));
+                    req.SendFrame(r);
                     byte[] answer;
                     Assert.True(req.TryReceiveFrameBytes(TimeSpan.FromSeconds(20), out answer), "no reply");
                     return Parse<Reply>(answer);
                 };
 
-                var connected = (ConnectToDeviceReply)send(Connect(ConnectionType.USB));
+                // A bad length prefix or a message that can't be read is refused, and the server serves on.
+                Assert.Equal("The length prefix -1 does not fit the frame", send(new byte[] { 255, 255, 255, 255 }).ErrorMessage);
+                Assert.False(send(new byte[] { 1, 0, 0, 0, 255 }).Ok);
+                var connected = (ConnectToDeviceReply)send(Frame<DeviceRequest>(Connect(ConnectionType.USB)));
                 Assert.True(connected.Ok, connected.ErrorMessage);
-                Assert.Equal("Unknown device!", send(new GetFaceRequest { DeviceID = -1 }).ErrorMessage);
-                Assert.True(send(new BeginMeasureRequest { DeviceID = connected.device_id, measurement_type = "Standard" }).Ok);
+                Assert.Equal("Unknown device!", send(Frame<DeviceRequest>(new GetFaceRequest { DeviceID = -1 })).ErrorMessage);
+                Assert.True(send(Frame<DeviceRequest>(new BeginMeasureRequest { DeviceID = connected.device_id, measurement_type = "Standard" })).Ok);
 
                 List<byte[]> parts = null;
                 Assert.True(sub.TryReceiveMultipartBytes(TimeSpan.FromSeconds(10), ref parts), "no stream message");

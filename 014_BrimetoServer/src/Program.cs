@@ -19,13 +19,13 @@ namespace BrimetoServer
         {
             RequestRegistration.Register();
             int port_number;
-            if(!int.TryParse(args[0], out port_number))
+            if(args.Length < 1 || !int.TryParse(args[0], out port_number))
             {
                 return;
             }
 
             int streaming_port;
-            if(!int.TryParse(args[1], out streaming_port))
+            if(args.Length < 2 || !int.TryParse(args[1], out streaming_port))
             {
                 return;
             }
@@ -116,16 +116,18 @@ namespace BrimetoServer
                     {
                         using (var frame = responder.ReceiveFrame())
                         {
-                            int msg_len = frame.ReadInt32();
-                            byte[] buff = new byte[msg_len];
+                            // A length prefix that the frame cannot hold fails below, like a bad message.
+                            int msg_len = frame.Length < 4 ? -1 : frame.ReadInt32();
+                            byte[] buff = new byte[msg_len < 0 || msg_len > frame.Length - 4 ? 0 : msg_len];
 
-                            frame.Read(buff, 0, msg_len);
+                            frame.Read(buff, 0, buff.Length);
 
                             using (MemoryStream ms = new MemoryStream(buff))
                             {
                                 DeviceRequest request;
                                 try
                                 {
+                                    if (buff.Length != msg_len) throw new InvalidDataException("The length prefix " + msg_len + " does not fit the frame");
                                     request = Serializer.Deserialize<DeviceRequest>(ms);
                                     LogMessage("Successfully received request " + request.GetType().Name);
                                 }
@@ -134,8 +136,12 @@ namespace BrimetoServer
                                 {
                                     LogMessage(ex.Message.ToString());
                                     LogMessage(ex.StackTrace.ToString());
-                                    LogMessage("Failed on stream - exiting \n");
-                                    return;
+                                    LogMessage("Failed on stream \n");
+                                    using (var f = BuildReplyFrame(Reply.Error(ex.Message)))
+                                    {
+                                        responder.SendFrame(f);
+                                    }
+                                    continue;
                                 }
 
                                 Reply reply = null;

@@ -28,6 +28,8 @@ namespace ZeroMQ
 
         internal byte[] ToArray() { return _data.ToArray(); }
 
+        public long Length { get { return _data.Length; } }
+
         /// <summary>Reads a little-endian Int32, the form of a Fixed32 length prefix.</summary>
         public int ReadInt32()
         {
