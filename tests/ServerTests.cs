@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using Brimeto.Brasatec.Interfaces.RadioConfiguration;
 using BrimetoServer;
 using Calvenor;
 using DalbeRia.Replies;
@@ -199,7 +200,9 @@ public class ServerTests
         var id = NewDevice(messages);
         Assert.Contains("\"BrimetoPrism\"", Ok<GetTargetTypesReply>(id, new GetTargetTypesRequest()).target_type_list);
         Ok<Reply>(id, new SetTargetTypeRequest { target_type_int = 5, prism_channel_id = 4, working_mode = 2 });
-        Assert.Equal(5, Ok<GetTargetTypeReply>(id, new GetTargetTypeRequest()).target_type_int);
+        var target = Ok<GetTargetTypeReply>(id, new GetTargetTypeRequest());
+        Assert.Equal(5, target.target_type_int);
+        Assert.Equal(4, target.prism_channel_id);
         Assert.StartsWith("WrongTargetId", Error(id, new SetTargetTypeRequest { target_type_int = 5, prism_channel_id = 99 }));
         Ok<Reply>(id, new SetDRRequest());
         Assert.Equal("Unlocked", WaitFor<TargetChangedMessage>(messages).target_state);
@@ -335,6 +338,9 @@ public class ServerTests
         var id = NewDevice();
         Ok<Reply>(id, new SetRadioChannelRequest { channel = 4 });
         Ok<Reply>(id, new SetNetworkIdRequest { networkid = 9 });
+        var radio = ((IBrasatecRadioConfiguration)typeof(BrimetoDevice).GetField("_sensor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(BrimetoDevice.GetDevice(id))).CreateRadioConfiguration(RadioMode.Transceiver);
+        Assert.Equal(4, radio.Channel);
+        Assert.Equal(9, radio.NetworkId);
         var times = Ok<GetLostTargetFollowTimesReply>(id, new GetLostTargetFollowTimesRequest());
         Assert.Equal(0, times.minimum_time);
         Assert.Equal(60, times.maximum_time);

@@ -459,7 +459,10 @@ namespace Calvenor
         {
             IBrasatecTracking tracking = _sensor.GetInterface<IBrasatecTracking>();
 
-            msg.tracking_state = tracking.TrackingState.ToString();
+            if (tracking != null)
+            {
+                msg.tracking_state = tracking.TrackingState.ToString();
+            }
 
             IBrasatecTargets targets = _sensor.GetInterface<IBrasatecTargets>();
             ITarget target = targets.GetTarget();
@@ -919,9 +922,14 @@ namespace Calvenor
                             throw new Exception("Unsupported measure mode!");
                     }
                 }
+                else
+                {
+                    throw new Exception("Unsupported target type!");
+                }
             }
             catch (System.Exception e)
             {
+                _is_setting_target = false;
                 HandleExceptions(e);
             }
         }
@@ -967,8 +975,7 @@ namespace Calvenor
             Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType target_type = target.TargetType;
             target_type_int = (int)target_type;
 
-            if (target_type == Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType.LeicaPrism
-                && target is Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)
+            if (target is Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)
             {
                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget prism_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)target;
                 prism_channel_id = prism_target.TargetId;
@@ -1217,6 +1224,7 @@ namespace Calvenor
                 Brimeto.Brasatec.Interfaces.RadioConfiguration.IRadioConfiguration properties = radio.CreateRadioConfiguration(Brimeto.Brasatec.Interfaces.RadioConfiguration.RadioMode.Transceiver);
 
                 properties.Channel = channel;
+                radio.SetRadioConfiguration(properties);
             }
             catch (System.Exception e)
             {
@@ -1235,6 +1243,7 @@ namespace Calvenor
                 Brimeto.Brasatec.Interfaces.RadioConfiguration.IRadioConfiguration properties = radio.CreateRadioConfiguration(Brimeto.Brasatec.Interfaces.RadioConfiguration.RadioMode.Transceiver);
 
                 properties.NetworkId = networkid;
+                radio.SetRadioConfiguration(properties);
             }
             catch (System.Exception e)
             {
@@ -1739,11 +1748,11 @@ namespace Calvenor
         void HandleCancelMeasure(IAsyncResult result)
         {
             IBrasatecMeasurement measure = _sensor.GetInterface<IBrasatecMeasurement>();
-            measure.EndCancelMeasure(result);
             double sd = 0, hz = 0, vt = 0;
 
             try
             {
+                measure.EndCancelMeasure(result);
                 MeasureMessage msg = new MeasureMessage();
                 msg.ha = hz;
                 msg.va = vt;

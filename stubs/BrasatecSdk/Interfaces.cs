@@ -51,8 +51,11 @@ namespace Brimeto.Brasatec.Interfaces.RadioConfiguration
 
     public interface IBrasatecRadioConfiguration
     {
-        /// <summary>The instrument's radio configuration in the given mode; setting its members reconfigures the radio.</summary>
+        /// <summary>A new radio configuration in the given mode, holding the instrument's present settings.</summary>
         IRadioConfiguration CreateRadioConfiguration(RadioMode mode);
+
+        /// <summary>Reconfigures the instrument's radio.</summary>
+        void SetRadioConfiguration(IRadioConfiguration configuration);
     }
 }
 

@@ -543,7 +543,14 @@ namespace Brimeto.Brasatec.Simulator
         public IRadioConfiguration CreateRadioConfiguration(RadioMode mode)
         {
             RequireConnected();
-            return _radio;
+            return new RadioSettings { Channel = _radio.Channel, NetworkId = _radio.NetworkId };
+        }
+
+        public void SetRadioConfiguration(IRadioConfiguration configuration)
+        {
+            RequireConnected();
+            _radio.Channel = configuration.Channel;
+            _radio.NetworkId = configuration.NetworkId;
         }
 
         public ITargetAimingParameter CreateParameter(TargetAimingParameterType type)
