@@ -13,7 +13,7 @@ using UpdateChecker;
 using Xunit;
 
 // The update server's stand-in for these tests: serves the files each test puts in Files, at the address
-// in the checker's .config; a file under "slow/" comes in 1 KB parts.
+// in the checker's .config; a file under "slow/" comes in 1 KB parts, one under "nolength/" with no content length.
 public class UpdateCheckerTests : IDisposable
 {
     static readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
@@ -53,7 +53,7 @@ public class UpdateCheckerTests : IDisposable
                     byte[] body;
                     var name = context.Request.Url.AbsolutePath.TrimStart('/');
                     if (!Files.TryGetValue(name, out body)) { context.Response.StatusCode = 404; context.Response.Close(); continue; }
-                    context.Response.ContentLength64 = body.Length;
+                    if (!name.Contains("nolength/")) context.Response.ContentLength64 = body.Length;
                     for (var i = 0; i < body.Length; i += 1024)
                     {
                         context.Response.OutputStream.Write(body, i, Math.Min(1024, body.Length - i));
@@ -213,23 +213,27 @@ public class UpdateCheckerTests : IDisposable
     public void DownloadsTheNewVersion()
     {
         var body = Enumerable.Range(0, 200000).Select(i => (byte)i).ToArray();
-        Files["slow/setup.exe"] = body;
-        var target = Path.Combine(Run.TempDir(), "setup.exe");
-        bool progressed = false, finished = false;
-        Download("slow/setup.exe", target, download =>
+        bool progressed = false;
+        foreach (var file in new[] { "slow/setup.exe", "slow/nolength/setup.exe" })
         {
-            var bar = (ProgressBar)download.Controls.Find("progress_bar", true)[0];
-            progressed |= bar.Value > 0 && bar.Value < 100;
-            var close = (Button)download.Controls.Find("button_close", true)[0];
-            if (close.Enabled)
+            Files[file] = body;
+            var target = Path.Combine(Run.TempDir(), "setup.exe");
+            bool finished = false;
+            Download(file, target, download =>
             {
-                finished = download.Controls.Find("button_show_folder", true)[0].Enabled;
-                close.PerformClick();
-            }
-        });
+                var bar = (ProgressBar)download.Controls.Find("progress_bar", true)[0];
+                progressed |= bar.Value > 0 && bar.Value < 100;
+                var close = (Button)download.Controls.Find("button_close", true)[0];
+                if (close.Enabled)
+                {
+                    finished = download.Controls.Find("button_show_folder", true)[0].Enabled;
+                    close.PerformClick();
+                }
+            });
+            Assert.True(finished);
+            Assert.Equal(body, File.ReadAllBytes(target));
+        }
         Assert.True(progressed);
-        Assert.True(finished);
-        Assert.Equal(body, File.ReadAllBytes(target));
     }
 
     [Fact]

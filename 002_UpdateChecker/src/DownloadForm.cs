@@ -188,7 +188,11 @@ namespace UpdateChecker
 				" / " + (total_data / 1024) + " kb\n";
 
             stats_label.Text = avg_speed.ToString() + " Kb/s " + speed_string;
-            progress_bar.Value = (int)(((double)total_data_read / (double)total_data) * 100);
+            // Without a content length the size is unknown (-1) and the bar stays as it is.
+            if (total_data > 0)
+            {
+                progress_bar.Value = (int)(((double)total_data_read / (double)total_data) * 100);
+            }
 			progress_bar.Update();
 
             Application.DoEvents();

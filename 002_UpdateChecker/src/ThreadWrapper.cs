@@ -8,7 +8,7 @@ namespace UpdateChecker
 	class ThreadWrapper
 	{
 		private ProxyDetails _proxy;
-		private bool _running = false;
+		private volatile bool _running = false;
         private bool _error = false;
 		private string _version = "";
         private bool _is_32_bit = false;
