@@ -45,6 +45,7 @@ public class PdfToolTests
         Assert.Null(reader.GetPageN(1).GetAsArray(PdfName.Annots));
         var annotation = reader.GetPageN(2).GetAsArray(PdfName.Annots).GetAsDict(0);
         Assert.Equal("/3D", annotation.Get(PdfName.Subtype).ToString());
+        Assert.Equal("10 10 210 210", string.Join(" ", annotation.GetAsArray(PdfName.Rect).ArrayList));
         var stream = (PrStream)PdfReader.GetPdfObject(annotation.Get(new PdfName("3DD")));
         Assert.Equal(new byte[] { 0x55, 0x33, 0x44, 0, 1, 2, 3 }, PdfReader.GetStreamBytes(stream));
 

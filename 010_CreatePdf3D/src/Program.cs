@@ -67,7 +67,7 @@ namespace CreatePdf3D
                 {
                     PdfCopy.PageStamp stamp = copy.CreatePageStamp(ip); 
              
-                    Rectangle rect = new Rectangle(x, y,width,height);
+                    Rectangle rect = new Rectangle(x, y, x + width, y + height);
                     rect.Border = Rectangle.BOX;
                     rect.BorderWidth = 0.5f;
                     rect.BorderColor = new iTextSharp.text.BaseColor(1, 1, 1);
@@ -83,6 +83,7 @@ namespace CreatePdf3D
                     stream1.FlateCompress();
                     PdfIndirectObject ref1 = copy.AddToBody(stream1);
                     stream1.WriteLength();
+                    fsource2.Close();
 
                     //Create a 3Dview
                     PdfDictionary View = new PdfDictionary();
