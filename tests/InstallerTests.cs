@@ -107,12 +107,16 @@ public class InstallerTests
         userArea.UserArea = Path.Combine(dir, "user area");
         Assert.True(userArea.ValidateTarget());
         Assert.True(Directory.Exists(userArea.UserArea));
+        userArea.UserArea = "/proc/user area";
+        Assert.Single(Dialogs.Answer(DialogResult.OK, () => Assert.False(userArea.ValidateTarget())));
 
         var location = new PickLocationPanel { InstallerLocation = dir };
         Assert.Single(Dialogs.Answer(DialogResult.No, () => Assert.False(location.ValidatePanel())));
         Assert.Equal(dir, location.InstallerLocation);
         Assert.Single(Dialogs.Answer(DialogResult.Yes, () => Assert.False(location.ValidatePanel())));
         Assert.Equal(Path.GetFullPath(Path.Combine(dir, Ending)), location.InstallerLocation);
+        location.InstallerLocation = Ending;
+        Assert.Single(Dialogs.Answer(DialogResult.OK, () => Assert.False(location.ValidatePanel())));
         location.InstallerLocation = Path.Combine(dir, Ending);
         Assert.True(location.ValidatePanel());
         Assert.Equal(location.InstallerLocation, InstallerGlobals.InstallationLocation);

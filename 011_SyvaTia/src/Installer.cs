@@ -75,13 +75,13 @@ namespace SyvaTia
 				}
 
 				int timeout = 30000;
-				// Output is drained before waiting, so a full stdout pipe cannot hold regasm up
-				// while we wait on it.
-				string processOutput = proc.StandardOutput.ReadToEnd(); 
+				// Output is drained while we wait, so a full stdout pipe cannot hold regasm up
+				// and a regasm that never exits still times out.
+				var processOutput = proc.StandardOutput.ReadToEndAsync(); 
 				if(proc.WaitForExit(timeout))
 				{
 					Log("--------------------------------------------------", false);					
-					Log(processOutput, false);					
+					Log(processOutput.Result, false);					
 					Log("--------------------------------------------------", false);			
 		
 					var result = proc.ExitCode;
@@ -110,6 +110,7 @@ namespace SyvaTia
 			}
 			finally
 			{
+				proc.Dispose();
 				Log("==================================================", false);			
 			}
 
@@ -177,14 +178,16 @@ namespace SyvaTia
 				// For release 14 the extension ".oblazo14n" maps to the class "oblazo14n",
 				// whose open command runs the copied utility.
 				string projFileACommand = '.' + projFileB;
-				Registry.ClassesRoot.CreateSubKey(projFileACommand).SetValue("", projFileB);
+				using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(projFileACommand))
+					key.SetValue("", projFileB);
 
 				// Write the project/model registry command
 				string openWithCommand = string.Format(@"{0}\shell\open\command", projFileB);
 				// Both paths are quoted so that paths with spaces reach the utility as single
 				// arguments.
 				string openWith = string.Format("\"{0}\" \"%1\"", destFilePath);
-				Registry.ClassesRoot.CreateSubKey(openWithCommand).SetValue("", openWith, RegistryValueKind.String);
+				using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(openWithCommand))
+					key.SetValue("", openWith, RegistryValueKind.String);
 			}
 			catch
 			{

@@ -19,19 +19,22 @@ namespace SyvaTia
 
         private void browse_button_Click(object sender, EventArgs e)
         {
-            var picker = new FolderBrowserDialog();
-            picker.Description = "Select a target folder";
-            picker.ShowNewFolderButton = true;
+            using (var picker = new FolderBrowserDialog())
+            {
+                picker.Description = "Select a target folder";
+                picker.ShowNewFolderButton = true;
 
-            if (picker.ShowDialog(this) != DialogResult.OK)
-                return;
+                if (picker.ShowDialog(this) != DialogResult.OK)
+                    return;
 
-            workspace_box.Text = picker.SelectedPath;
+                workspace_box.Text = picker.SelectedPath;
+            }
         }
 
         /// <summary>
-        /// Validator for UserPath. Only an empty box or characters from GetInvalidPathChars are
-        /// rejected. A folder that does not exist yet is created here, before the install starts.
+        /// Validator for UserPath. An empty box, characters from GetInvalidPathChars and a folder
+        /// that cannot be created are rejected. A folder that does not exist yet is created here,
+        /// before the install starts.
         /// </summary>
         public bool ValidateTarget()
         {
@@ -54,8 +57,16 @@ namespace SyvaTia
                 }
             }
 
-            if (!Directory.Exists(input))
-                Directory.CreateDirectory(input);
+            try
+            {
+                if (!Directory.Exists(input))
+                    Directory.CreateDirectory(input);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "This folder cannot be created! " + ex.Message, InstallerGlobals.InstallerName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
 
             return true;
         }

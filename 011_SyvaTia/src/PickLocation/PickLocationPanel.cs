@@ -46,23 +46,32 @@ namespace SyvaTia.PickLocation
         private void SetAvailable()
         {
             // Free space is read for the drive at the root of the typed path, e.g. C:\ for
-            // C:\Program Files.
-            DriveInfo info = new DriveInfo(Path.GetPathRoot(location_box.Text));
-            space_available_label.Text = string.Format(new FileSizeFormatProvider(), "{0:fs}", info.AvailableFreeSpace);
+            // C:\Program Files. A path with no drive, such as a network share, shows none.
+            try
+            {
+                DriveInfo info = new DriveInfo(Path.GetPathRoot(location_box.Text));
+                space_available_label.Text = string.Format(new FileSizeFormatProvider(), "{0:fs}", info.AvailableFreeSpace);
+            }
+            catch (Exception)
+            {
+                space_available_label.Text = "";
+            }
         }
 
         private void pick_button_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog picker = new FolderBrowserDialog();
-            picker.Description = "Select installation location";
-            picker.SelectedPath = location_box.Text;
-            picker.ShowNewFolderButton = true;
+            using (FolderBrowserDialog picker = new FolderBrowserDialog())
+            {
+                picker.Description = "Select installation location";
+                picker.SelectedPath = location_box.Text;
+                picker.ShowNewFolderButton = true;
 
-            if (picker.ShowDialog(this) != DialogResult.OK)
-                return;
+                if (picker.ShowDialog(this) != DialogResult.OK)
+                    return;
 
-            location_box.Text = picker.SelectedPath;
-            SetAvailable();
+                location_box.Text = picker.SelectedPath;
+                SetAvailable();
+            }
         }
 
         public bool ValidatePanel()
@@ -90,10 +99,20 @@ namespace SyvaTia.PickLocation
                 return false;
             }
 
-            DriveInfo info = new DriveInfo(Path.GetPathRoot(location_box.Text));
-            if (info.AvailableFreeSpace < _total_space)
+            // A relative path, a network share or a missing drive has no free space to read.
+            try
             {
-                MessageBox.Show("There is not enough space available at that location!",
+                DriveInfo info = new DriveInfo(Path.GetPathRoot(location_box.Text));
+                if (info.AvailableFreeSpace < _total_space)
+                {
+                    MessageBox.Show("There is not enough space available at that location!",
+                        InstallerGlobals.InstallerName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("The free space at that location cannot be read! Please choose a full path on a local drive.",
                     InstallerGlobals.InstallerName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
