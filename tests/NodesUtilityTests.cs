@@ -12,7 +12,7 @@ public class NodesUtilityTests
     static string Nodes(string dir, string name, params string[] clients)
     {
         var file = Path.Combine(dir, name);
-        File.WriteAllText(file, "<?xml version=\"1.0\"?><xml12d xmlns=\"http://www.12d.com/schema/xml12d-10.0\"><nodes>" +
+        File.WriteAllText(file, "<?xml version=\"1.0\"?><xml12d xmlns=\"http://www.12d.com/schema/xml12d-10.0\"><nodes version=\"1\">" +
             string.Concat(clients.Select(c => "<client name=\"" + c + "\"><server>" + c + "-server</server></client>")) + "</nodes></xml12d>");
         return file;
     }
@@ -43,6 +43,7 @@ public class NodesUtilityTests
 
         Install(source, destination, Prepend);
         Assert.Equal(new[] { "new1", "new2", "old" }, Clients(destination));
+        Assert.Contains("<nodes version=\"1\">", File.ReadAllText(destination));
         Assert.Equal(new[] { "old" }, Clients(Path.Combine(dir, "nodes.1.4d")));
         Install(source, destination, Append);
         Assert.Equal(new[] { "new1", "new2", "old", "new1", "new2" }, Clients(destination));
@@ -50,6 +51,11 @@ public class NodesUtilityTests
         Assert.Equal(new[] { "12d Nodes Installer", "12d Nodes Installer" }, Install(source, destination, Replace));
         Assert.Equal(new[] { "new1", "new2" }, Clients(destination));
         Assert.Equal(5, Clients(Path.Combine(dir, "nodes.3.4d")).Length);
+
+        // A backup that can't be made stops the install: the old nodes stay.
+        var longName = Nodes(dir, new string('n', 252) + ".4d", "old");
+        Install(source, longName, Replace);
+        Assert.Equal(new[] { "old" }, Clients(longName));
     }
 
     [Fact]

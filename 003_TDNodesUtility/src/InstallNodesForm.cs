@@ -97,6 +97,7 @@ namespace TDNodesUtility
                 return false;
             }
             path = tkey.GetValue("UserPath", "").ToString();
+            tkey.Close();
             if (!string.IsNullOrEmpty(path))
             {
                 return true;
@@ -267,7 +268,7 @@ namespace TDNodesUtility
 
                             var current_nodes = target_nodes.ChildNodes.OfType<XmlNode>().ToList();
 
-                            target_nodes.RemoveAll();
+                            current_nodes.ForEach(node => target_nodes.RemoveChild(node));
 
                             var index = 0;
                             foreach (XmlNode src in nodes)
@@ -355,7 +356,11 @@ namespace TDNodesUtility
                 {
                     File.Copy(file, dest_name);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    // Without its backup the old file must not be overwritten.
+                    throw new IOException("Unable to back up " + file + " to " + dest_name, ex);
+                }
                 return dest_name;
             }
 
