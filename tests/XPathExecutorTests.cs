@@ -12,8 +12,9 @@ public class XPathExecutorTests
         Assert.Equal(1, Run.Main("XPathExecutor", file, "/root/items/item"));
         Assert.Equal(1, Run.Main("XPathExecutor", file, "items/item[@id='1']"));
         Assert.Equal(0, Run.Main("XPathExecutor", file, "items/item[@id='2']"));
-        File.WriteAllText(file, "<root><b/></root>");
+        File.WriteAllText(file, "<root xmlns:p=\"urn:p\"><b/><p:c/></root>");
         Assert.Equal(1, Run.Main("XPathExecutor", file, "b"));
+        Assert.Equal(1, Run.Main("XPathExecutor", file, "p:c"));
     }
 
     [Fact]

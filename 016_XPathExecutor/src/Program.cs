@@ -66,6 +66,10 @@ namespace XPathExecutor
                             defaultNamespaceFound = true;
                             nsManager.AddNamespace("dn", namespa);
                         }
+                        else
+                        {
+                            nsManager.AddNamespace(node.Name, namespa);
+                        }
                     }
                 }
 
