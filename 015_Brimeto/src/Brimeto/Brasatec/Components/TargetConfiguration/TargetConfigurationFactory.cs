@@ -228,7 +228,7 @@ namespace Brimeto.Brasatec.Components.TargetConfiguration
                 prismSizeItemBuilder.Increment = .001;
                 prismSizeItemBuilder.MaxValue = 100;
                 prismSizeItemBuilder.MinValue = 0;
-                prismSizeItemBuilder.Value = 0.02;
+                prismSizeItemBuilder.Value = prismTarget.TargetSize;
 
                 groups.Add(new TargetConfigurationGroup("Prism Size", typeof(IPrismWithSizeTarget),
                                                         prismSizeItem));
