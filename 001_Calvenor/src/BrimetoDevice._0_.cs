@@ -21,23 +21,14 @@ namespace Calvenor
 {
     public class BrimetoDevice
     {
-		#region STREAMING_HERTZ
 		private const int STREAMING_HERTZ = 100;
-		#endregion
 
-		#region StreamMessageReady
 		public event Action<StreamMessage> StreamMessageReady;
-        #endregion
 
-		#region MessageLogged
 		public event Action<string, bool> MessageLogged;
-        #endregion
 
-		#region _device_id
 		private static int _device_id = 0;
-        #endregion
 
-        #region GetNextDeviceID
         internal static int GetNextDeviceID()
         {
             lock (_lock_obj) // only one caller at a time
@@ -46,21 +37,13 @@ namespace Calvenor
                 return _device_id;
             }
         }
-		#endregion
 
-		#region ID
 		public int ID { get; private set; }
-		#endregion
 
-		#region _lock_obj
 		private static object _lock_obj = new object();
-		#endregion
 
-		#region _devices
 		private static Dictionary<int, BrimetoDevice> _devices = new Dictionary<int, BrimetoDevice>();
-		#endregion
 
-		#region GetDevice
 		public static BrimetoDevice GetDevice(int id)
         {
             lock (_lock_obj)
@@ -70,9 +53,7 @@ namespace Calvenor
                 return null;
             }
         }
-		#endregion
 
-		#region LogMessage
 		void LogMessage(string msg, bool is_error)
         {
             if (MessageLogged != null) 
@@ -80,9 +61,7 @@ namespace Calvenor
                 MessageLogged(msg, is_error);
             }
         }
-		#endregion
 
-		#region HandleExceptions
 		public static void HandleExceptions(Exception e)
         {
             string msg = "";
@@ -96,9 +75,7 @@ namespace Calvenor
             }
             throw new Exception(msg);
         }
-        #endregion
 
-		#region HandleStandardExceptions
 		public static string HandleStandardExceptions(Exception e)
         {
             string msg = "";
@@ -125,9 +102,7 @@ namespace Calvenor
 
             return msg;
         }
-        #endregion
 
-		#region HandleBRASATECExceptions
 		public static string HandleBRASATECExceptions(BrasatecException e)
         {
             string msg = "";
@@ -224,9 +199,7 @@ namespace Calvenor
 
             return msg;
         }
-        #endregion
 
-		#region AddFullExceptionMessage
 		public static string AddFullExceptionMessage(BrasatecException e)
         {
             string message = ": " + e.Message;
@@ -238,9 +211,7 @@ namespace Calvenor
 
             return message;
         }
-		#endregion
 
-		#region Measure
 		/// <summary>Measures the distance and angle
 		/// </summary>
         [CallableMethod(1)]
@@ -290,9 +261,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region SetDR
         [CallableMethod(2)]
         public void SetDR()
         {
@@ -307,9 +276,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region BeginIdleAngles
         [CallableMethod(3)]
         public bool BeginIdleAngles()
         {
@@ -317,18 +284,14 @@ namespace Calvenor
             idle_angles.StartStreamingIdleAngles();
             return true;
         }
-		#endregion
 
-		#region EndIdleAngles
         [CallableMethod(4)]
         public void EndIdleAngles()
         {
             IBrasatecIdleAngles idle_angles = _sensor.GetInterface<IBrasatecIdleAngles>();
             idle_angles.StopStreamingIdleAngles();
         }
-		#endregion
 
-		#region CreateDevice
 		public static BrimetoDevice CreateDevice(string driver_path, string driver_name)
         {
             IDriver driver = DriverManager.Instance.GetDriver(driver_path, driver_name);
@@ -351,25 +314,17 @@ namespace Calvenor
 
             return device;
         }
-		#endregion
 
-		#region _stream_idle_angle
 		private bool _stream_idle_angle = true;
-		#endregion
 
-		#region _last_idle_angle
 		private DateTime _last_idle_angle = DateTime.MinValue;
-		#endregion
 
-		#region BrimetoDevice
 		internal BrimetoDevice(int id, ISensor sensor)
         {
             ID = id;
             _sensor = sensor;
         }
-		#endregion
 
-		#region Setup
 		void Setup()
         {
             IBrasatecTargets targets = _sensor.GetInterface<IBrasatecTargets>();
@@ -452,9 +407,7 @@ namespace Calvenor
                 };
             }
         }
-		#endregion
 
-		#region PopulateStandardStreamingFields
 		void PopulateStandardStreamingFields(StreamMessage msg)
         {
             IBrasatecTracking tracking = _sensor.GetInterface<IBrasatecTracking>();
@@ -484,17 +437,13 @@ namespace Calvenor
                 msg.active = "Passive";
             }
         }
-		#endregion
 
-		#region PopulateStandardStreamingFieldsNotTracking
 		void PopulateStandardStreamingFieldsNotTracking(StreamMessage msg)
         {
             msg.tracking_state = "NotTracking";
             msg.target_state = "Unlocked";
         }
-		#endregion
 
-		#region ConnectUSB
 		public void ConnectUSB()
         {
             ConnectionType type = ConnectionType.USB;
@@ -509,9 +458,7 @@ namespace Calvenor
             }
             this.Setup();
         }
-		#endregion
 
-		#region ConnectBluetooth
 		public void ConnectBluetooth(int port)
         {
             try
@@ -537,9 +484,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region ConnectBluetoothSocket
 		public void ConnectBluetoothSocket(string address)
         {
             try
@@ -564,9 +509,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region ConnectBluetoothRadio
 		public void ConnectBluetoothRadio(int port, int channel, int networkid)
         {
             ConnectionType type = ConnectionType.BluetoothRadio;
@@ -590,9 +533,7 @@ namespace Calvenor
             }
             this.Setup();
         }
-		#endregion
 
-		#region ConnectBluetoothRadioSocket
 		public void ConnectBluetoothRadioSocket(string address, int channel, int networkid)
         {
             ConnectionType type = ConnectionType.BluetoothRadio;
@@ -616,9 +557,7 @@ namespace Calvenor
             }
             this.Setup();
         }
-		#endregion
 
-		#region ConnectRadio
 		public void ConnectRadio(int port, int channel, int networkid)
         {
             ConnectionType type = ConnectionType.Radio;
@@ -642,9 +581,7 @@ namespace Calvenor
             }
             this.Setup();
         }
-		#endregion
 
-		#region GetPowerSource
 		[CallableMethod(7)]
         public void GetPowerSource(out PowerSourceInfo power_source)
         {
@@ -677,9 +614,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region SetTrackLightConfiguration
 		[CallableMethod(8)]
         public void SetTrackLightConfiguration(string light_state)
         {
@@ -704,9 +639,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-		#region SetLaserPointer
 		[CallableMethod(9)]
         public void SetLaserPointer(bool turn_on)
         {
@@ -731,9 +664,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region SetTiltCompensator
 		[CallableMethod(10)]
         public void SetTiltCompensator(bool turn_on)
         {
@@ -759,9 +690,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-		#region OnTargetChanged
 		void OnTargetChanged(object sender, Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetChangedEventArgs e)
         {
             if (_is_setting_target)
@@ -786,9 +715,7 @@ namespace Calvenor
                 HandleStreamingExceptions(ex);
             }
         }
-		#endregion
 
-		#region SetTargetType
 		[CallableMethod(11)]
         public void SetTargetType(int target_type_int, int prism_channel_id, int working_mode)
         {
@@ -933,9 +860,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region SetSDevForSingleMeasurement
 		[CallableMethod(12)]
         public void SetSDevForSingleMeasurement(double sd)
         {
@@ -948,21 +873,13 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-		#region _sdev
 		double? _sdev;
-		#endregion
 
-		#region _is_setting_target
 		bool _is_setting_target = false;
-		#endregion
 
-		#region _sensor
 		ISensor _sensor = null;
-		#endregion
 
-		#region GetTargetType
 		[CallableMethod(13)]
 		public void GetTargetType(out int target_type_int, out int prism_channel_id)
         {
@@ -991,9 +908,7 @@ namespace Calvenor
             var nnn = target.ToString();
             var ttt = target.GetType();
         }
-		#endregion
 
-		#region GetTargetTypes
 		[CallableMethod(14)]
 		public void GetTargetTypes(out string target_type_list)
         {
@@ -1013,9 +928,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region StartTracking
 		[CallableMethod(15)]
 		public void StartTracking(int tracking_mode)
         {
@@ -1033,9 +946,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region StopTracking
         [CallableMethod(16)]
 		public void StopTracking()
         {
@@ -1049,9 +960,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region BeginMeasure
 		[CallableMethod(17)]
         public void BeginMeasure(string measurement_type)
         {
@@ -1089,9 +998,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region ChangeFace
 		[CallableMethod(18)]
 		public void ChangeFace()
         {
@@ -1105,9 +1012,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region GetFace
 		[CallableMethod(19)]
         public void GetFace(out string face)
         {
@@ -1123,9 +1028,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region GetSupportedJoystickTurnTypes
 		[CallableMethod(20)]
 		public void GetSupportedJoystickTurnTypes(out string turntypes)
         {
@@ -1147,9 +1050,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region JoystickTurn
         [CallableMethod(21)]
         public void JoystickTurn(string turn_type, int speed)
         {
@@ -1163,9 +1064,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region CreateJoystickTurn
         IJoystickTurn CreateJoystickTurn(IBrasatecJoystick stick, string turn_type, int speed)
         {
             IJoystickTurn turn = stick.CreateTurn(JoystickTurnType.DirectionPreset);
@@ -1195,9 +1094,7 @@ namespace Calvenor
             }
             return turn;
         }
-        #endregion
 
-        #region JoystickStop
         [CallableMethod(22)]
         public void JoystickStop()
         {
@@ -1212,9 +1109,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-		#region SetRadioChannel
 		[CallableMethod(23)]
 		public void SetRadioChannel(int channel)
         {
@@ -1231,9 +1126,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region SetNetworkId
         [CallableMethod(24)]
         public void SetNetworkId(int networkid)
         {
@@ -1250,9 +1143,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region TurnToAngle
         [CallableMethod(25)]
 		public void TurnToAngle(double horz, double vert)
         {
@@ -1270,9 +1161,7 @@ namespace Calvenor
             }
 
         }
-        #endregion
 
-        #region GetTiltObservations
         [CallableMethod(26)]
         public void GetTiltObservations(out double sighting_axis, out double trunion_axis)
         {
@@ -1292,9 +1181,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region GetTrackLightTypeList
         [CallableMethod(27)]
         public void GetTrackLightTypeList(out string track_light_type_list)
         {
@@ -1321,9 +1208,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region Search
         [CallableMethod(28)]
         public void Search(double horz, double vert)
         {
@@ -1343,9 +1228,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region GetSearchTypeList
 		[CallableMethod(29)]
         public void GetSearchTypeList(out string search_type_list)
         {
@@ -1372,9 +1255,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region GetRelativeSearchRangeList
         [CallableMethod(30)]
         public void GetRelativeSearchRangeList(out double horizontal_angle_minimum, out double horizontal_angle_maximum, out double vertical_angle_minimum, out double vertical_angle_maximum)
         {
@@ -1407,9 +1288,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region BeginCancelMeasure
 		[CallableMethod(31)]
         public void BeginCancelMeasure()
         {
@@ -1423,9 +1302,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region GetTrackLightState
         [CallableMethod(32)]
         public void GetTrackLightState(out string light_state)
         {
@@ -1446,9 +1323,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region BeginSearch
         [CallableMethod(33)]
 		public void BeginSearch(double horz, double vert)
         {
@@ -1469,9 +1344,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region HandleBeginSearch
 		void HandleBeginSearch(IAsyncResult result)
         {
             try
@@ -1485,9 +1358,7 @@ namespace Calvenor
                 HandleStreamingExceptions(e);
             }
         }
-        #endregion
 
-        #region BeginChangeFace
         [CallableMethod(34)]
         public void BeginChangeFace()
         {
@@ -1503,9 +1374,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region HandleChangeFace
         void HandleChangeFace(IAsyncResult result)
         {
             try
@@ -1525,9 +1394,7 @@ namespace Calvenor
                 HandleStreamingExceptions(e);
             }
         }
-        #endregion
 
-        #region BeginCancelSearch
         [CallableMethod(35)]
 		public void BeginCancelSearch()
         {
@@ -1541,9 +1408,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-		#region HandleCancelSearch
 		void HandleCancelSearch(IAsyncResult result)
         {
             try
@@ -1557,9 +1422,7 @@ namespace Calvenor
                 HandleStreamingExceptions(e);
             }
         }
-		#endregion
 
-		#region GetSensorModelName
 		[CallableMethod(36)]
 		public void GetSensorModelName(out string model,
                                         out string name,
@@ -1603,9 +1466,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region GetPressure
 		[CallableMethod(37)]
 		public void GetPressure(out bool supported, out double pressure)
         {
@@ -1628,9 +1489,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region GetDRRanges
 		[CallableMethod(38)]
 		public void GetDRRanges(out double minimum_range, out double maximum_range)
         {
@@ -1659,9 +1518,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region SetDRRanges
 		[CallableMethod(39)]
 		public void SetDRRanges(double minimum_range, double maximum_range, int use_weak_signal)
         {
@@ -1691,9 +1548,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-		#endregion
 
-		#region GetLostTargetFollowTimes
 		[CallableMethod(40)]
         public void GetLostTargetFollowTimes(out double minimum_time, out double maximum_time)
         {
@@ -1719,9 +1574,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region SetLostTargetFollowTime
         [CallableMethod(41)]
 		public void SetLostTargetFollowTime(double follow_time)
         {
@@ -1742,9 +1595,7 @@ namespace Calvenor
                 HandleExceptions(e);
             }
         }
-        #endregion
 
-        #region HandleCancelMeasure
         void HandleCancelMeasure(IAsyncResult result)
         {
             IBrasatecMeasurement measure = _sensor.GetInterface<IBrasatecMeasurement>();
@@ -1769,9 +1620,7 @@ namespace Calvenor
                 HandleStreamingExceptions(e);
             }
         }
-		#endregion
 
-		#region HandleMeasure
 		void HandleMeasure(IAsyncResult result)
         {
             IBrasatecMeasurement measure = _sensor.GetInterface<IBrasatecMeasurement>();
@@ -1807,9 +1656,7 @@ namespace Calvenor
                 HandleStreamingExceptions(e);
             }
         }
-		#endregion
 
-		#region BeginTurnToAngle
 		[CallableMethod(42)]
 		public void BeginTurnToAngle(double horz, double vert)
 		{
@@ -1826,9 +1673,7 @@ namespace Calvenor
 				HandleExceptions(e);
 			}
 		}
-		#endregion
 
-		#region HandleTurnToAngle
 		void HandleTurnToAngle(IAsyncResult result)
 		{
 			try
@@ -1842,9 +1687,7 @@ namespace Calvenor
 				HandleStreamingExceptions(e);
 			}
 		}
-		#endregion
 
-		#region BeginJoystickTurn
 		[CallableMethod(43)]
 		public void BeginJoystickTurn(string turn_type, int speed)
 		{
@@ -1858,9 +1701,7 @@ namespace Calvenor
 				HandleExceptions(e);
 			}
 		}
-		#endregion
 
-		#region HandleJoystickTurn
 		void HandleJoystickTurn(IAsyncResult result)
 		{
 			try
@@ -1874,9 +1715,7 @@ namespace Calvenor
 				HandleStreamingExceptions(e);
 			}
 		}
-		#endregion
 
-		#region BeginJoystickStop
 		[CallableMethod(44)]
 		public void BeginJoystickStop()
 		{
@@ -1890,9 +1729,7 @@ namespace Calvenor
 				HandleExceptions(e);
 			}
 		}
-		#endregion
 
-		#region HandleJoystickStop
 		void HandleJoystickStop(IAsyncResult result)
 		{
 			try
@@ -1906,9 +1743,7 @@ namespace Calvenor
 				HandleStreamingExceptions(e);
 			}
 		}
-		#endregion
 
-		#region SendStandardStreamMessage
 		void SendStandardStreamMessage()
 		{
 			StreamMessage msg = new StreamMessage();
@@ -1918,9 +1753,7 @@ namespace Calvenor
 				StreamMessageReady(msg);
 			}
 		}
-		#endregion
 
-		#region HandleStreamingExceptions
 		void HandleStreamingExceptions(System.Exception e)
         {
             try
@@ -1938,6 +1771,5 @@ namespace Calvenor
                 }
             }
         }
-        #endregion
     }
 }
