@@ -726,8 +726,6 @@ namespace Calvenor
                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType target_type = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType)target_type_int;
 
                 bool supported = targ.IsSupported(target_type);
-                IEnumerable<Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType> list = targ.ListSupportedTargetTypes();
-                List<Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType> target_list = list.ToList();
                 if (supported)
                 {
                     ITarget target = null;
@@ -768,13 +766,6 @@ namespace Calvenor
                                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismAdvancedTarget typed_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismAdvancedTarget)targ.CreateTarget(Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType.BrimetoPrism);
                                 typed_target.WorkingMode = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.WorkingMode)working_mode;
 
-                                var list2 = typed_target.ListSupportedWorkingModes();
-                                string working_mode_list = "";
-                                foreach (var work_mode in target_list)
-                                {
-                                    working_mode_list += "\"" + work_mode + "\" ";
-                                }
-
                                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget id_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)typed_target;
                                 id_target.TargetId = prism_channel_id;
 
@@ -797,13 +788,6 @@ namespace Calvenor
                                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismAdvancedTarget typed_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismAdvancedTarget)targ.CreateTarget(Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType.BrimetoMultiTrackPrism);
                                 typed_target.WorkingMode = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.WorkingMode)working_mode;
 
-                                var list2 = typed_target.ListSupportedWorkingModes();
-                                string working_mode_list = "";
-                                foreach (var work_mode in target_list)
-                                {
-                                    working_mode_list += "\"" + work_mode + "\" ";
-                                }
-
                                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget id_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)typed_target;
                                 id_target.TargetId = prism_channel_id;
 
@@ -816,13 +800,6 @@ namespace Calvenor
                             {
                                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismAdvancedTarget typed_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismAdvancedTarget)targ.CreateTarget(Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType.BrimetoPrism360);
                                 typed_target.WorkingMode = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.WorkingMode)working_mode;
-
-                                var list2 = typed_target.ListSupportedWorkingModes();
-                                string working_mode_list = "";
-                                foreach (var work_mode in target_list)
-                                {
-                                    working_mode_list += "\"" + work_mode + "\" ";
-                                }
 
                                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget id_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)typed_target;
                                 id_target.TargetId = prism_channel_id;
@@ -888,7 +865,6 @@ namespace Calvenor
 
             IBrasatecTargets targets = _sensor.GetInterface<IBrasatecTargets>();
 			ITarget target = targets.GetTarget();
-            var target_class = target.GetType();
             Brimeto.Brasatec.Interfaces.TotalStation.Targets.TargetType target_type = target.TargetType;
             target_type_int = (int)target_type;
 
@@ -897,16 +873,6 @@ namespace Calvenor
                 Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget prism_target = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IPrismIdTarget)target;
                 prism_channel_id = prism_target.TargetId;
             }
-
-            Brimeto.Brasatec.Interfaces.TotalStation.Targets.IBrimetoMultiTrackTarget multi = target as Brimeto.Brasatec.Interfaces.TotalStation.Targets.IBrimetoMultiTrackTarget;
-            if (target is Brimeto.Brasatec.Interfaces.TotalStation.Targets.IBrimetoMultiTrackTarget)
-            {
-                Brimeto.Brasatec.Interfaces.TotalStation.Targets.IBrimetoMultiTrackTarget m = (Brimeto.Brasatec.Interfaces.TotalStation.Targets.IBrimetoMultiTrackTarget)target;
-            }
-
-            // convert the type into a human readable message.
-            var nnn = target.ToString();
-            var ttt = target.GetType();
         }
 
 		[CallableMethod(14)]
@@ -935,10 +901,6 @@ namespace Calvenor
             try
             {
                 IBrasatecTracking tracking = _sensor.GetInterface<IBrasatecTracking>();
-
-                IEnumerable<Brimeto.Brasatec.Interfaces.TotalStation.Observations.TrackingMode> tracking_modes = tracking.ListSupportedTrackingModes();
-                List<Brimeto.Brasatec.Interfaces.TotalStation.Observations.TrackingMode> tracking_list = tracking_modes.ToList();
-
                 tracking.StartTracking((Brimeto.Brasatec.Interfaces.TotalStation.Observations.TrackingMode)tracking_mode);
             }
             catch (System.Exception e)

@@ -120,7 +120,6 @@ namespace Brimeto.Brasatec.Interfaces.TotalStation.Observations
         event EventHandler<TrackingStateChangedEventArgs> TrackingStateChanged;
         event EventHandler<TrackingObservationsEventArgs> NewTrackingObservations;
         TrackingState TrackingState { get; }
-        IEnumerable<TrackingMode> ListSupportedTrackingModes();
         void StartTracking(TrackingMode mode);
         void StopTracking();
     }
