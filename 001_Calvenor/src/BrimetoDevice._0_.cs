@@ -21,7 +21,7 @@ namespace Calvenor
 {
     public class BrimetoDevice
     {
-		private const int STREAMING_HERTZ = 100;
+		private const int STREAMING_INTERVAL_MS = 100;
 
 		public event Action<StreamMessage> StreamMessageReady;
 
@@ -234,10 +234,10 @@ namespace Calvenor
                     IMeasurementParameterDistancePrecision sd_parameter =
                         (IMeasurementParameterDistancePrecision)measure.CreateMeasurementParameter(Brimeto.Brasatec.Interfaces.TotalStation.Observations.MeasurementParameterType.DistancePrecision);
 
-					double status = Math.Min(_sdev.Value, sd_parameter.StandardDeviationMaxLimit);
-					status = Math.Max(status, sd_parameter.StandardDeviationMinLimit);
+					double std_dev = Math.Min(_sdev.Value, sd_parameter.StandardDeviationMaxLimit);
+					std_dev = Math.Max(std_dev, sd_parameter.StandardDeviationMinLimit);
 
-					sd_parameter.StandardDeviation = status;
+					sd_parameter.StandardDeviation = std_dev;
                     parameters.Add(sd_parameter);
                 }
             }
@@ -344,8 +344,8 @@ namespace Calvenor
                         lock (this)
                         {
                             DateTime now = DateTime.Now;
-                            TimeSpan dels = now - _last_idle_angle;
-                            if (dels.TotalMilliseconds < STREAMING_HERTZ)
+                            TimeSpan elapsed = now - _last_idle_angle;
+                            if (elapsed.TotalMilliseconds < STREAMING_INTERVAL_MS)
                             {
                                 return;
                             }
@@ -591,18 +591,18 @@ namespace Calvenor
             {
                 power_source = new PowerSourceInfo();
 
-                var powersup = _sensor.GetInterface<Brimeto.Brasatec.Interfaces.Power.IBrasatecPower>();
-                var m_power = powersup.CurrentPowerSource;
+                var power = _sensor.GetInterface<Brimeto.Brasatec.Interfaces.Power.IBrasatecPower>();
+                var current_source = power.CurrentPowerSource;
 
-                power_source.name = m_power.Name;
+                power_source.name = current_source.Name;
 
-                if (m_power is Brimeto.Brasatec.Interfaces.Power.IExternalPower)
+                if (current_source is Brimeto.Brasatec.Interfaces.Power.IExternalPower)
                 {
                     power_source.type = "external";
                 }
-                else if (m_power is Brimeto.Brasatec.Interfaces.Power.IInternalBattery)
+                else if (current_source is Brimeto.Brasatec.Interfaces.Power.IInternalBattery)
                 {
-                    Brimeto.Brasatec.Interfaces.Power.IInternalBattery bat = (Brimeto.Brasatec.Interfaces.Power.IInternalBattery)m_power;
+                    Brimeto.Brasatec.Interfaces.Power.IInternalBattery bat = (Brimeto.Brasatec.Interfaces.Power.IInternalBattery)current_source;
                     power_source.type = "internal";
                     power_source.battery_state = bat.State.ToString();
                     power_source.level = bat.Level;
@@ -670,19 +670,19 @@ namespace Calvenor
         {
             try
             {
-                var hli = _sensor.GetInterface<Brimeto.Brasatec.Interfaces.Tilt.IBrasatecTiltCompensator>();
-                if (hli == null)
+                var compensator = _sensor.GetInterface<Brimeto.Brasatec.Interfaces.Tilt.IBrasatecTiltCompensator>();
+                if (compensator == null)
                 {
                     throw new System.Exception("No compensator available!");
                 }
 
                 if (turn_on) // enable
                 {
-                    hli.EnableCompensator();
+                    compensator.EnableCompensator();
                 }
                 else
                 {
-                    hli.DisableCompensator();
+                    compensator.DisableCompensator();
                 }
             }
             catch (System.Exception e)
@@ -942,10 +942,10 @@ namespace Calvenor
                     IMeasurementParameterDistancePrecision sd_parameter =
                         (IMeasurementParameterDistancePrecision)measure.CreateMeasurementParameter(Brimeto.Brasatec.Interfaces.TotalStation.Observations.MeasurementParameterType.DistancePrecision);
 
-					double status = Math.Min(_sdev.Value, sd_parameter.StandardDeviationMaxLimit);
-					status = Math.Max(status, sd_parameter.StandardDeviationMinLimit);
+					double std_dev = Math.Min(_sdev.Value, sd_parameter.StandardDeviationMaxLimit);
+					std_dev = Math.Max(std_dev, sd_parameter.StandardDeviationMinLimit);
 
-					sd_parameter.StandardDeviation = status;
+					sd_parameter.StandardDeviation = std_dev;
                     parameters.Add(sd_parameter);
                 }
             }
@@ -966,8 +966,8 @@ namespace Calvenor
         {
             try
             {
-                var mef = _sensor.GetInterface<IBrasatecFace>();
-                mef.ChangeFace();
+                var face_interface = _sensor.GetInterface<IBrasatecFace>();
+                face_interface.ChangeFace();
             }
             catch (System.Exception e)
             {
@@ -981,8 +981,8 @@ namespace Calvenor
             face = null;
             try
             {
-                var mef = _sensor.GetInterface<IBrasatecFace>();
-                int face_index = (int)mef.GetFace();
+                var face_interface = _sensor.GetInterface<IBrasatecFace>();
+                int face_index = (int)face_interface.GetFace();
                 face = face_index == 0 ? "Face1" : "Face2";
             }
             catch (System.Exception e)
@@ -1326,9 +1326,9 @@ namespace Calvenor
         {
             try
             {
-                IBrasatecFace mef = _sensor.GetInterface<IBrasatecFace>();
+                IBrasatecFace face_interface = _sensor.GetInterface<IBrasatecFace>();
 
-				mef.BeginChangeFace(HandleChangeFace);
+				face_interface.BeginChangeFace(HandleChangeFace);
 
 			}
             catch (System.Exception e)
@@ -1341,8 +1341,8 @@ namespace Calvenor
         {
             try
             {
-                IBrasatecFace mef = _sensor.GetInterface<IBrasatecFace>();
-                mef.EndChangeFace(result);
+                IBrasatecFace face_interface = _sensor.GetInterface<IBrasatecFace>();
+                face_interface.EndChangeFace(result);
 
                 ChangeFaceMessage msg = new ChangeFaceMessage();
                 PopulateStandardStreamingFields(msg);
