@@ -1,6 +1,6 @@
 // Stand-in for the total-station SDK's core assembly (namespaces Brimeto.Brasatec,
 // Brimeto.Brasatec.DriverManagement and Brimeto.Brasatec.Connection): only the types and members
-// that 001_Calvenor and 015 use. The instrument itself is the simulated driver in stubs/SimulatedDriver.
+// that Calvenor and 015 use. The instrument itself is the simulated driver in stubs/SimulatedDriver.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

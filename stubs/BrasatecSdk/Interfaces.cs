@@ -1,5 +1,5 @@
 // Stand-in for the total-station SDK's instrument interfaces (namespaces Brimeto.Brasatec.Interfaces.*
-// other than TotalStation): only the types and members that 001_Calvenor uses.
+// other than TotalStation): only the types and members that Calvenor uses.
 using System;
 using System.Collections.Generic;
 

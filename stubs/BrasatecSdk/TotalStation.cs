@@ -1,5 +1,5 @@
 // Stand-in for the total-station SDK's total-station interfaces (namespaces
-// Brimeto.Brasatec.Interfaces.TotalStation.*): only the types and members that 001_Calvenor and
+// Brimeto.Brasatec.Interfaces.TotalStation.*): only the types and members that Calvenor and
 // 015 (TargetConfiguration) use.
 using System;
 using System.Collections.Generic;
