@@ -170,8 +170,8 @@ namespace UpdateChecker
 			string speed_string = "";
 			if ( avg_speed > 0 )
 			{
-				double sec = (double)(total_data - total_data_read);
-				int left = (int)(sec / 1024 / avg_speed);
+				double bytes_left = total_data - total_data_read;
+				int left = (int)(bytes_left / 1024 / avg_speed);
 				if ( left > 60 )
 				{
 					int minutes = left / 60;
@@ -191,7 +191,7 @@ namespace UpdateChecker
             // Without a content length the size is unknown (-1) and the bar stays as it is.
             if (total_data > 0)
             {
-                progress_bar.Value = (int)(((double)total_data_read / (double)total_data) * 100);
+                progress_bar.Value = (int)(((double)total_data_read / total_data) * 100);
             }
 			progress_bar.Update();
 

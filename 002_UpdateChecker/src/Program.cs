@@ -52,8 +52,8 @@ namespace UpdateChecker
                     // regular checker case, may show credentials dialog if needed
                     if (Checker.uses_credentials())
                     {
-                        CredentialsForm card_frm = new CredentialsForm(proxy);
-                        card_frm.ShowDialog();
+                        CredentialsForm credentials_frm = new CredentialsForm(proxy);
+                        credentials_frm.ShowDialog();
                     }
                     frm = Checker.visible_check(version, proxy, is_32_bit);
                 }
