@@ -42,10 +42,10 @@ namespace TDNodesUtility
             this.inspect_new_button = new System.Windows.Forms.Button();
             this.installTab = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.button2 = new System.Windows.Forms.Button();
+            this.browse_destination_button = new System.Windows.Forms.Button();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.manage_file = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
+            this.browse_manage_file_button = new System.Windows.Forms.Button();
             this.manageTextBox = new System.Windows.Forms.TextBox();
             this.installTab.SuspendLayout();
             this.tabPage1.SuspendLayout();
@@ -151,7 +151,7 @@ namespace TDNodesUtility
             this.install_button.TabIndex = 0;
             this.install_button.Text = "Install";
             this.install_button.UseVisualStyleBackColor = true;
-            this.install_button.Click += new System.EventHandler(this.instal_button_Click);
+            this.install_button.Click += new System.EventHandler(this.install_button_Click);
             // 
             // inspect_new_button
             // 
@@ -178,7 +178,7 @@ namespace TDNodesUtility
             // 
             this.tabPage1.BackColor = System.Drawing.SystemColors.Control;
             this.tabPage1.Controls.Add(this.label1);
-            this.tabPage1.Controls.Add(this.button2);
+            this.tabPage1.Controls.Add(this.browse_destination_button);
             this.tabPage1.Controls.Add(this.browse_button);
             this.tabPage1.Controls.Add(this.cancel_button);
             this.tabPage1.Controls.Add(this.label2);
@@ -194,22 +194,22 @@ namespace TDNodesUtility
             this.tabPage1.TabIndex = 0;
             this.tabPage1.Text = "Install";
             // 
-            // button2
+            // browse_destination_button
             // 
-            this.button2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.button2.Image = global::TDNodesUtility.Properties.Resources.File_Box;
-            this.button2.Location = new System.Drawing.Point(412, 67);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(26, 23);
-            this.button2.TabIndex = 7;
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.browse_destination_button.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.browse_destination_button.Image = global::TDNodesUtility.Properties.Resources.File_Box;
+            this.browse_destination_button.Location = new System.Drawing.Point(412, 67);
+            this.browse_destination_button.Name = "browse_destination_button";
+            this.browse_destination_button.Size = new System.Drawing.Size(26, 23);
+            this.browse_destination_button.TabIndex = 7;
+            this.browse_destination_button.UseVisualStyleBackColor = true;
+            this.browse_destination_button.Click += new System.EventHandler(this.browse_destination_button_Click);
             // 
             // tabPage2
             // 
             this.tabPage2.BackColor = System.Drawing.SystemColors.Control;
             this.tabPage2.Controls.Add(this.manage_file);
-            this.tabPage2.Controls.Add(this.button1);
+            this.tabPage2.Controls.Add(this.browse_manage_file_button);
             this.tabPage2.Controls.Add(this.manageTextBox);
             this.tabPage2.Controls.Add(this.inspect_new_button);
             this.tabPage2.Location = new System.Drawing.Point(4, 22);
@@ -228,16 +228,16 @@ namespace TDNodesUtility
             this.manage_file.TabIndex = 11;
             this.manage_file.Text = "Nodes File:";
             // 
-            // button1
+            // browse_manage_file_button
             // 
-            this.button1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.button1.Image = global::TDNodesUtility.Properties.Resources.File_Box;
-            this.button1.Location = new System.Drawing.Point(380, 56);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(26, 23);
-            this.button1.TabIndex = 10;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.browse_manage_file_button.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.browse_manage_file_button.Image = global::TDNodesUtility.Properties.Resources.File_Box;
+            this.browse_manage_file_button.Location = new System.Drawing.Point(380, 56);
+            this.browse_manage_file_button.Name = "browse_manage_file_button";
+            this.browse_manage_file_button.Size = new System.Drawing.Size(26, 23);
+            this.browse_manage_file_button.TabIndex = 10;
+            this.browse_manage_file_button.UseVisualStyleBackColor = true;
+            this.browse_manage_file_button.Click += new System.EventHandler(this.browse_manage_file_button_Click);
             // 
             // manageTextBox
             // 
@@ -285,9 +285,9 @@ namespace TDNodesUtility
         private System.Windows.Forms.TabControl installTab;
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TabPage tabPage2;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button browse_destination_button;
         private System.Windows.Forms.Label manage_file;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button browse_manage_file_button;
         private System.Windows.Forms.TextBox manageTextBox;
     }
 }

@@ -130,7 +130,7 @@ namespace TDNodesUtility
             var nodes = sourceXmlDoc.LastChild.SelectNodes("td:nodes/td:client", ns);
             return nodes;
         }
-        private void instal_button_Click(object sender, EventArgs e)
+        private void install_button_Click(object sender, EventArgs e)
         {
             try
             {
@@ -210,8 +210,7 @@ namespace TDNodesUtility
                             var nodes = GetNodes(src_file);
 
                             // get the target nodes
-                            XmlNode target_nodes = null;
-                            target_nodes = dest_dom.LastChild.SelectSingleNode("td:nodes", mgr);
+                            XmlNode target_nodes = dest_dom.LastChild.SelectSingleNode("td:nodes", mgr);
                             foreach (XmlNode src in nodes)
                             {
                                 XmlNode imported = dest_dom.ImportNode(src, true);
@@ -263,8 +262,7 @@ namespace TDNodesUtility
                             var nodes = GetNodes(src_file);
 
                             // get the target nodes
-                            XmlNode target_nodes = null;
-                            target_nodes = dest_dom.LastChild.SelectSingleNode("td:nodes", mgr);
+                            XmlNode target_nodes = dest_dom.LastChild.SelectSingleNode("td:nodes", mgr);
 
                             var current_nodes = target_nodes.ChildNodes.OfType<XmlNode>().ToList();
 
@@ -409,7 +407,7 @@ namespace TDNodesUtility
             frm.ShowDialog(this);
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void browse_destination_button_Click(object sender, EventArgs e)
         {
             var dialog = new SaveFileDialog();
             dialog.Title = "Select a destination file";
@@ -427,7 +425,7 @@ namespace TDNodesUtility
             existing_file_box.Text = dialog.FileName;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void browse_manage_file_button_Click(object sender, EventArgs e)
         {
             var dialog = new OpenFileDialog();
             dialog.Title = "Select a nodes file";
