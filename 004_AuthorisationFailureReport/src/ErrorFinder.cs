@@ -19,16 +19,16 @@ namespace AuthorisationFailureReport
         // Takes a single file's nodes as its parameter and checks them for errors, adding any errors found to the report
         public void FindErrors(ErrorParameters ErrParams)
         {
-            List<Error> _Errors = new List<Error>(); // Errors in this file
+            List<Error> FileErrors = new List<Error>(); // Errors in this file
 
             // Individual node check errors
 
-            AddError(this.GetError_LicenseExceeded(ErrParams), _Errors);
-            AddError(this.GetError_MissingNodesFile(ErrParams), _Errors);
+            AddError(this.GetError_LicenseExceeded(ErrParams), FileErrors);
+            AddError(this.GetError_MissingNodesFile(ErrParams), FileErrors);
 
             // Get dates
 
-            if (_Errors.Count != 0)
+            if (FileErrors.Count != 0)
             {
                 if (ErrParams.Datetime < this.MinDate || this.first)
                     this.MinDate = ErrParams.Datetime;
@@ -38,7 +38,7 @@ namespace AuthorisationFailureReport
             }
 
             // Append to errors
-            this.Errors.AddRange(_Errors);
+            this.Errors.AddRange(FileErrors);
         }
 
         private void AddError(Error error, List<Error> errors)
