@@ -27,7 +27,7 @@ namespace CreatePdfBlank
                 return;
             }
 
-            var fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create);
+            var fs = new FileStream(fileName, FileMode.Create);
             Document doc;
             if(type == 0)
             {
