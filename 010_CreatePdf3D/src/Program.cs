@@ -59,13 +59,13 @@ namespace CreatePdf3D
             document.Open();
             
            
-            for(int off=1; off<=n;off++)
+            for(int page=1; page<=n;page++)
             {
-                PdfImportedPage ip = copy.GetImportedPage(reader,off);
+                PdfImportedPage importedPage = copy.GetImportedPage(reader,page);
 
-                if (off == pageNumber)
+                if (page == pageNumber)
                 {
-                    PdfCopy.PageStamp stamp = copy.CreatePageStamp(ip); 
+                    PdfCopy.PageStamp stamp = copy.CreatePageStamp(importedPage); 
              
                     Rectangle rect = new Rectangle(x, y, x + width, y + height);
                     rect.Border = Rectangle.BOX;
@@ -75,15 +75,15 @@ namespace CreatePdf3D
                     document.Add(rect);
                     
                     //embed the file
-                    FileStream fsource2 = new FileStream(modelpath, FileMode.Open);
-                    PdfStream stream1 = new PdfStream(fsource2, copy);
+                    FileStream modelFile = new FileStream(modelpath, FileMode.Open);
+                    PdfStream modelStream = new PdfStream(modelFile, copy);
 
-                    stream1.Put(PdfName.TYPE, new PdfName("3D"));
-                    stream1.Put(PdfName.Subtype, new PdfName("U3D"));
-                    stream1.FlateCompress();
-                    PdfIndirectObject ref1 = copy.AddToBody(stream1);
-                    stream1.WriteLength();
-                    fsource2.Close();
+                    modelStream.Put(PdfName.TYPE, new PdfName("3D"));
+                    modelStream.Put(PdfName.Subtype, new PdfName("U3D"));
+                    modelStream.FlateCompress();
+                    PdfIndirectObject modelObject = copy.AddToBody(modelStream);
+                    modelStream.WriteLength();
+                    modelFile.Close();
 
                     //Create a 3Dview
                     PdfDictionary View = new PdfDictionary();
@@ -101,7 +101,7 @@ namespace CreatePdf3D
                     annotation.Put(PdfName.Contents, new PdfString("3D Model"));
                     annotation.Put(PdfName.Subtype, new PdfName("3D"));
                     annotation.Put(PdfName.TYPE, PdfName.Annot);
-                    annotation.Put(new PdfName("3DD"),ref1.IndirectReference);
+                    annotation.Put(new PdfName("3DD"),modelObject.IndirectReference);
                     annotation.Put(new PdfName("3DV"), view.IndirectReference);
 
                     //Create a 3DA dictionary whose "A" indicates the activation state of the 3D annotation.
@@ -116,7 +116,7 @@ namespace CreatePdf3D
                     annotation.SetPage();
                     stamp.AddAnnotation(annotation);
                 }
-                copy.AddPage(ip);
+                copy.AddPage(importedPage);
 
 
             }
