@@ -158,13 +158,13 @@ namespace SyvaTia
 			try
 			{
 				// Create the oblazoNodesUtility directory
-				string registryEntriesDir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "oblazo", "Nodes", release + ".00");
+				string nodesUtilityDir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "oblazo", "Nodes", release + ".00");
 				// This folder is per release and outside the install folder, e.g.
 				// ...\oblazo\Nodes\14.00.
-				if(!System.IO.Directory.Exists(registryEntriesDir)) System.IO.Directory.CreateDirectory(registryEntriesDir);
+				if(!System.IO.Directory.Exists(nodesUtilityDir)) System.IO.Directory.CreateDirectory(nodesUtilityDir);
 
 				// Copy oblazoNodesUtility.exe to the above directory
-				string destFilePath = System.IO.Path.Combine(registryEntriesDir, "oblazoNodesUtility.exe");
+				string destFilePath = System.IO.Path.Combine(nodesUtilityDir, "oblazoNodesUtility.exe");
 				try
 				{
 					System.IO.File.Copy(System.IO.Path.Combine(InstallerGlobals.PackagePath, "oblazoNodesUtility.exe"), destFilePath, overwrite: true);
@@ -174,15 +174,15 @@ namespace SyvaTia
 					// Prevent failure with more recent installer versions overwriting this one
 				}
 				// Write the project/model registry file
-				string projFileB = "oblazo" + release + "n";
+				string projFileClass = "oblazo" + release + "n";
 				// For release 14 the extension ".oblazo14n" maps to the class "oblazo14n",
 				// whose open command runs the copied utility.
-				string projFileACommand = '.' + projFileB;
-				using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(projFileACommand))
-					key.SetValue("", projFileB);
+				string projFileExtension = '.' + projFileClass;
+				using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(projFileExtension))
+					key.SetValue("", projFileClass);
 
 				// Write the project/model registry command
-				string openWithCommand = string.Format(@"{0}\shell\open\command", projFileB);
+				string openWithCommand = string.Format(@"{0}\shell\open\command", projFileClass);
 				// Both paths are quoted so that paths with spaces reach the utility as single
 				// arguments.
 				string openWith = string.Format("\"{0}\" \"%1\"", destFilePath);
@@ -206,31 +206,28 @@ namespace SyvaTia
 			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2008_x86.exe"),
 				@"/q:a /c:""VCREDI~3.EXE /q:a /c:""""msiexec /i vcredist.msi /qn"""" """).WaitForExit();
 
-			string comm = "";
-
-
 			// The x64 runtimes are installed only for a 64-bit process. The x86 ones below are
 			// installed either way.
 			if (Environment.Is64BitProcess)
 			{
-				System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2012_x64.exe"), "/install /quiet /norestart" + comm).WaitForExit();
-				System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2013_x64.exe"), "/install /quiet /norestart" + comm).WaitForExit();
-				System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2017_x64.exe"), "/install /quiet /norestart" + comm).WaitForExit();
+				System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2012_x64.exe"), "/install /quiet /norestart").WaitForExit();
+				System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2013_x64.exe"), "/install /quiet /norestart").WaitForExit();
+				System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2017_x64.exe"), "/install /quiet /norestart").WaitForExit();
 			}
 
-			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2012_x86.exe"), "/install /quiet /norestart" + comm).WaitForExit();
-			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2013_x86.exe"), "/install /quiet /norestart" + comm).WaitForExit();
-			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2017_x86.exe"), "/install /quiet /norestart" + comm).WaitForExit();
+			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2012_x86.exe"), "/install /quiet /norestart").WaitForExit();
+			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2013_x86.exe"), "/install /quiet /norestart").WaitForExit();
+			System.Diagnostics.Process.Start(System.IO.Path.Combine(tempFolder, "vcredist_2017_x86.exe"), "/install /quiet /norestart").WaitForExit();
 
 			Log("Installing Brimeto Precision Runtine", false);			
 			//Install any selected TP Runtime
 			var list = InstallerGlobals.SelectedComponents.ToList();
-			foreach(var com in list)
+			foreach(var component in list)
 			{
 				// This runs only when that component was selected, with the name matched
 				// regardless of case. The redist runs from the install folder, is skipped if
 				// absent, and a failure is only logged.
-				if(com.Name.Equals("Brimeto Precision Runtime", StringComparison.InvariantCultureIgnoreCase))
+				if(component.Name.Equals("Brimeto Precision Runtime", StringComparison.InvariantCultureIgnoreCase))
 				{
 					try
 					{
@@ -271,11 +268,11 @@ namespace SyvaTia
 			bool removeMsoKey = false; // If we create a key, we want to remove it afterwards
 			try
 			{
-				using (RegistryKey hkcuRegKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Office\14.0\Common\FilesPaths"))
+				using (RegistryKey filesPathsKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Office\14.0\Common\FilesPaths"))
 				{
-					if (hkcuRegKey != null)
+					if (filesPathsKey != null)
 					{
-						using (var officeLocation = hkcuRegKey.OpenSubKey("mso.dll"))
+						using (var officeLocation = filesPathsKey.OpenSubKey("mso.dll"))
 						{
 							if (officeLocation != null) return;
 						}

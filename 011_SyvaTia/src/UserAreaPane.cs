@@ -46,9 +46,9 @@ namespace SyvaTia
                 return false;
             }
 
-            char[] ret = Path.GetInvalidPathChars();
+            char[] invalid_chars = Path.GetInvalidPathChars();
 
-            foreach (char c in ret)
+            foreach (char c in invalid_chars)
             {
                 if (input.Contains(c))
                 {
