@@ -23,12 +23,10 @@ namespace PdfJoin
                 }
                 ret = 11001;
                 PdfReader reader;
-                int pagesNumber;
                 try
                 {
-                    reader = new iTextSharp.text.pdf.PdfReader(args[1]);
-                    pagesNumber = reader.NumberOfPages;
-                    ret = pagesNumber;
+                    reader = new PdfReader(args[1]);
+                    ret = reader.NumberOfPages;
                 }
                 catch (Exception)
                 {
