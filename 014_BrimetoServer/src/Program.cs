@@ -134,8 +134,8 @@ namespace BrimetoServer
 
                                 catch (Exception ex)
                                 {
-                                    LogMessage(ex.Message.ToString());
-                                    LogMessage(ex.StackTrace.ToString());
+                                    LogMessage(ex.Message);
+                                    LogMessage(ex.StackTrace);
                                     LogMessage("Failed on stream \n");
                                     using (var f = BuildReplyFrame(Reply.Error(ex.Message)))
                                     {

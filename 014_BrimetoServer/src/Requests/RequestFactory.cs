@@ -24,12 +24,12 @@ namespace BrimetoServer.Requests
                 {
                     continue;
                 }
-                Type dereferenced_dev_req = dev_req.GetType();
-                if (args.First() != dev_req.GetType())
+                Type req_type = dev_req.GetType();
+                if (args.First() != req_type)
                 {
                     continue;
                 }
-                ConstructorInfo info = type.GetConstructor(new Type[] { dereferenced_dev_req });
+                ConstructorInfo info = type.GetConstructor(new Type[] { req_type });
                 return (IRequest)info.Invoke(new object[] { dev_req });
             }
             return null;
