@@ -58,11 +58,11 @@ namespace Brimeto.Brasatec.Components.TargetConfiguration
                 // has no such wrapper.
                 var drAdvancedTarget = new BindableDirectReflexAdvancedTarget((IDirectReflexAdvancedTarget) target);
 
-                var weakSighalItem = new TargetConfigurationItem();
+                var weakSignalItem = new TargetConfigurationItem();
                 var weakSignalItemBuilder = controlBuilderFactory.CreateControlBuilder<ICheckBoxBuilder>();
 
-                weakSighalItem.Text = "Weak Signal";
-                weakSighalItem.ControlBuilder = weakSignalItemBuilder;
+                weakSignalItem.Text = "Weak Signal";
+                weakSignalItem.ControlBuilder = weakSignalItemBuilder;
                 weakSignalItemBuilder.DataMember = "UseWeakSignal";
                 weakSignalItemBuilder.DataSource = drAdvancedTarget;
                 weakSignalItemBuilder.Checked = drAdvancedTarget.UseWeakSignal;
@@ -98,7 +98,7 @@ namespace Brimeto.Brasatec.Components.TargetConfiguration
                 maxSearchRangeItemBuilder.Value = drAdvancedTarget.DRSearchRangeMax;
 
                 groups.Add(new TargetConfigurationGroup("DR Advanced", typeof(IDirectReflexAdvancedTarget),
-                                                        weakSighalItem, minSearchRangeItem, maxSearchRangeItem));
+                                                        weakSignalItem, minSearchRangeItem, maxSearchRangeItem));
             }
 
             if (target is IDirectReflexHighPowerLaserTarget)
@@ -106,16 +106,16 @@ namespace Brimeto.Brasatec.Components.TargetConfiguration
                 var drHighPowerTarget = (IDirectReflexHighPowerLaserTarget) target;
 
                 var laserOffsetConfigItem = new TargetConfigurationItem();
-                var laserOffsetConfigBuiler = controlBuilderFactory.CreateControlBuilder<ITextBoxBuilder>();
+                var laserOffsetConfigBuilder = controlBuilderFactory.CreateControlBuilder<ITextBoxBuilder>();
 
                 laserOffsetConfigItem.Text = "Laser Offset";
-                laserOffsetConfigItem.ControlBuilder = laserOffsetConfigBuiler;
-                laserOffsetConfigBuiler.DataMember = "LaserOffset";
-                laserOffsetConfigBuiler.DataSource = target;
+                laserOffsetConfigItem.ControlBuilder = laserOffsetConfigBuilder;
+                laserOffsetConfigBuilder.DataMember = "LaserOffset";
+                laserOffsetConfigBuilder.DataSource = target;
                 // The offset is read only and shown as text in the current culture. For example,
                 // 0.5 shows as "0,5" under a culture that uses a decimal comma.
-                laserOffsetConfigBuiler.ReadOnly = true;
-                laserOffsetConfigBuiler.Text = drHighPowerTarget.LaserOffset.ToString(CultureInfo.CurrentCulture);
+                laserOffsetConfigBuilder.ReadOnly = true;
+                laserOffsetConfigBuilder.Text = drHighPowerTarget.LaserOffset.ToString(CultureInfo.CurrentCulture);
 
                 groups.Add(new TargetConfigurationGroup("DR High Power", typeof(IDirectReflexHighPowerLaserTarget),
                                                         laserOffsetConfigItem));
