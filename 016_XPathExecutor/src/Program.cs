@@ -6,18 +6,19 @@ namespace XPathExecutor
 {
     class Program
     {
+        const string DefaultNamespacePrefix = "dn";
+
         static string FixupXpathExpressionWithDefaultNamespace(string expr)
         {
-            string JustAnUncommonName = "dn";
             string xpath = expr;
 
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"^(?!::)([^/:]+)(?=/)", JustAnUncommonName + ":$1");
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"/([^/:\*\(]+)(?=[/\[])", "/" + JustAnUncommonName + ":$1");
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"::([A-Za-z][^/:*]*)(?=/)", "::" + JustAnUncommonName + ":$1");
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"\[([A-Za-z][^/:*\(]*)(?=[\[\]])", "[" + JustAnUncommonName + ":$1");
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"/([A-Za-z][^/:\*\(]*)(?!<::)$", "/" + JustAnUncommonName + ":$1");
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"^([A-Za-z][^/:]*)$", JustAnUncommonName + ":$1");
-            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"([A-Za-z][-A-Za-z]+)\(([^/:\.,\(\)]+)(?=[,\)])", "$1(" + JustAnUncommonName + ":$2");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"^(?!::)([^/:]+)(?=/)", DefaultNamespacePrefix + ":$1");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"/([^/:\*\(]+)(?=[/\[])", "/" + DefaultNamespacePrefix + ":$1");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"::([A-Za-z][^/:*]*)(?=/)", "::" + DefaultNamespacePrefix + ":$1");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"\[([A-Za-z][^/:*\(]*)(?=[\[\]])", "[" + DefaultNamespacePrefix + ":$1");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"/([A-Za-z][^/:\*\(]*)(?!<::)$", "/" + DefaultNamespacePrefix + ":$1");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"^([A-Za-z][^/:]*)$", DefaultNamespacePrefix + ":$1");
+            xpath = System.Text.RegularExpressions.Regex.Replace(xpath, @"([A-Za-z][-A-Za-z]+)\(([^/:\.,\(\)]+)(?=[,\)])", "$1(" + DefaultNamespacePrefix + ":$2");
 
             return xpath;
         }
@@ -60,15 +61,15 @@ namespace XPathExecutor
                     XPathNavigator node = it.Current;
                     if (node.NodeType == XPathNodeType.Namespace)
                     {
-                        string namespa = node.Value;
+                        string namespaceUri = node.Value;
                         if (node.Name.Length == 0)
                         {
                             defaultNamespaceFound = true;
-                            nsManager.AddNamespace("dn", namespa);
+                            nsManager.AddNamespace(DefaultNamespacePrefix, namespaceUri);
                         }
                         else
                         {
-                            nsManager.AddNamespace(node.Name, namespa);
+                            nsManager.AddNamespace(node.Name, namespaceUri);
                         }
                     }
                 }
@@ -85,9 +86,9 @@ namespace XPathExecutor
 
                 XmlElement root = doc.DocumentElement;
 
-                XmlNode node1 = root.SelectSingleNode(xpathExpr, nsManager);
+                XmlNode match = root.SelectSingleNode(xpathExpr, nsManager);
 
-                if (node1 == null)
+                if (match == null)
                 {
                     return 0;
                 }
