@@ -537,7 +537,7 @@ namespace Calvenor
 		public void ConnectBluetoothRadioSocket(string address, int channel, int networkid)
         {
             ConnectionType type = ConnectionType.BluetoothRadio;
-            IConnectionParameterBluetoothRadioSettings parameter = (IConnectionParameterBluetoothRadioSettings)_sensor.CreateConnectionParameter(ConnectionParameterType.BluetoothRadioSettings);
+            IConnectionParameter parameter = _sensor.CreateConnectionParameter(ConnectionParameterType.BluetoothRadioSettings);
             ConnectionSettings total_station_connection_settings = new ConnectionSettings(type, new List<IConnectionParameter> { parameter });
 
             IConnectionParameterBluetoothRadioSettings radio_connection_settings = total_station_connection_settings.GetParameter<IConnectionParameterBluetoothRadioSettings>();
